@@ -1,0 +1,118 @@
+using DigitalRuby.SoundManagerNamespace;
+using UnityEngine;
+
+public class AudioManager : Singleton<AudioManager>
+{
+    public Transform SoundAudioContainer;
+    public Transform UiAudioContainer;
+    public Transform MusicAudioContainer;
+    public AudioSource[] SoundAudioSources;
+    public AudioSource[] UiAudioSources;
+    public AudioSource[] MusicAudioSources;
+
+    private bool soundEnabled = true;
+    private bool musicEnabled = true;
+
+	// Use this for initialization
+	void Awake () {
+        SoundAudioSources = SoundAudioContainer.GetComponentsInChildren<AudioSource>();
+        UiAudioSources = UiAudioContainer.GetComponentsInChildren<AudioSource>();
+        MusicAudioSources = MusicAudioContainer.GetComponentsInChildren<AudioSource>();
+    }
+
+    public void setAudio(bool sound,bool music){
+		Debug.Log("Setting Sound/Music to: " + sound + "/" + music);
+        SoundManager.SoundVolume = sound ? 1 : 0;
+        SoundManager.MusicVolume = music ? 1 : 0;
+        soundEnabled = sound;
+        musicEnabled = music;
+
+        foreach (AudioSource a in MusicAudioSources) {
+            a.mute = !music;
+        }
+    }
+
+    public void PlaySound(int index)
+    {
+        if (SoundAudioSources.Length <= index || !soundEnabled) return;
+
+        int n = 1;
+        while (n-- > 0)
+        SoundAudioSources[index].PlayOneShotSoundManaged(SoundAudioSources[index].clip);
+    }
+
+    public void PlaySoundNotManaged(int index)
+    {
+        if (SoundAudioSources.Length <= index || !soundEnabled) return;
+
+        int n = 1;
+        while (n-- > 0)
+        SoundAudioSources[index].PlayOneShot(SoundAudioSources[index].clip);
+    }
+
+    public void PlaySoundUntilStop(int index)
+    {
+        if (SoundAudioSources.Length <= index || !soundEnabled) return;
+
+        if(!SoundAudioSources[index].isPlaying)
+        SoundAudioSources[index].PlayLoopingSoundManaged();
+    }
+
+    public void PlaySoundUntilStop(int index,float vol,float pitch)
+    {
+        if (SoundAudioSources.Length <= index || !soundEnabled) return;
+
+        if (!SoundAudioSources[index].isPlaying)
+            SoundAudioSources[index].PlayLoopingSoundManaged(vol);
+        if (SoundAudioSources[index].pitch!=pitch)
+            SoundAudioSources[index].pitch = pitch;
+        if (SoundAudioSources[index].volume != vol)
+            SoundAudioSources[index].volume = vol;
+    }
+
+    public void StopSound(int index)
+    {
+        if(SoundAudioSources[index].isPlaying)
+            SoundAudioSources[index].Stop();
+    }
+
+    public void PlayUiSound(int index)
+    {
+        if (UiAudioSources.Length <= index || !soundEnabled) return;
+
+        int n = 1;
+        while (n-- > 0)
+            UiAudioSources[index].PlayOneShotSoundManaged(UiAudioSources[index].clip);
+    }
+
+    public void PlayUiSoundUntilStop(int index)
+    {
+        if (UiAudioSources.Length <= index || !soundEnabled) return;
+
+        if (!UiAudioSources[index].isPlaying)
+            UiAudioSources[index].PlayLoopingSoundManaged();
+    }
+
+    public void StopUiSound(int index)
+    {
+        if (UiAudioSources[index].isPlaying)
+            UiAudioSources[index].Stop();
+    }
+
+    public void PlayMusic(int index)
+    {
+        if (MusicAudioSources.Length <= index || !musicEnabled) return;
+
+        if (MusicAudioSources[index].isPlaying)
+            return;
+
+        MusicAudioSources[index].PlayLoopingMusicManaged();
+    }
+
+    public void PlayMusicReset(int index)
+    {
+        if (MusicAudioSources.Length <= index || !musicEnabled) return;
+
+        MusicAudioSources[index].PlayLoopingMusicManaged();
+    }
+}
