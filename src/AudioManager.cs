@@ -13,6 +13,12 @@ public class AudioManager : Singleton<AudioManager>
     private bool soundEnabled = true;
     private bool musicEnabled = true;
 
+    // Indexes into SoundAudioSources, UiAudioSources and MusicAudioSources. Other scripts pass the
+    // free ones as plain numbers (sounds 7, 11, 12, 13, 15, 17; ui 0, 1, 2, 4, 6, 7).
+    public enum SoundType { Fall = 0, Slide = 1, Attack = 2, Land = 3, Damage = 4, Death = 5, Bomb = 6, Collectable = 8, Powerup = 9, Hit = 10, Lightning = 14, Appear = 16 }
+    public enum uiSounds { swoosh = 3 }
+    public enum musics { mainTheme = 0 }
+
 	// Use this for initialization
 	void Awake () {
         SoundAudioSources = SoundAudioContainer.GetComponentsInChildren<AudioSource>();
@@ -30,6 +36,31 @@ public class AudioManager : Singleton<AudioManager>
         foreach (AudioSource a in MusicAudioSources) {
             a.mute = !music;
         }
+    }
+
+    public void PlaySound(SoundType type)
+    {
+        PlaySound((int)type);
+    }
+
+    public void PlaySoundNotManaged(SoundType type)
+    {
+        PlaySoundNotManaged((int)type);
+    }
+
+    public void PlaySoundUntilStop(SoundType type)
+    {
+        PlaySoundUntilStop((int)type);
+    }
+
+    public void PlaySoundUntilStop(SoundType type, float volume, float pitch)
+    {
+        PlaySoundUntilStop((int)type, volume, pitch);
+    }
+
+    public void StopSound(SoundType type)
+    {
+        StopSound((int)type);
     }
 
     public void PlaySound(int index)

@@ -47,7 +47,7 @@ public class Bomb : MonoBehaviour {
         Debug.Log("Trigger entered bomb of type: " + col.tag);
         if(col.tag =="EnemyMelee")
         {
-            Singleton<Player>.Instance.killingEnemy(col.GetComponent<Enemy>());
+            Singleton<Player>.Instance.killingEnemy(col.GetComponent<Enemy>(), true);
         }
 
     }

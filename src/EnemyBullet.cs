@@ -82,7 +82,7 @@ public class EnemyBullet : MonoBehaviour, IPausable
         if(!paused)
         {
             if (player.transform.position.y - transform.position.y > -followDistance * 1
-                && player.state == Player.PlayerStates.alive && following && !hasStoppedFollowing)
+                && player.state == Player.playerState.Alive && following && !hasStoppedFollowing)
             {
                 aliveTimer += Time.deltaTime;
 

@@ -31,7 +31,7 @@ public class EnemyFollow : MonoBehaviour {
     void Update () {
         if (!enemyController.paused)
         {
-            if (Vector2.Distance(player.transform.position, (Vector2)transform.position) < followDistance && player.state == Player.PlayerStates.alive)
+            if (Vector2.Distance(player.transform.position, (Vector2)transform.position) < followDistance && player.state == Player.playerState.Alive)
             {
                 transform.position = Vector2.MoveTowards(transform.position, player.transform.position, speed * Time.deltaTime * 60);
 

@@ -1,20 +1,11 @@
 /*
  * Holds the data one level is authored with in the Inspector: its id, spawn pool, texts, sprites,
  * colours, story sections and associated collectable ids. RewardPanel reads id, Name, lvlSprite
- * and highlightColor from it. OverworldSectionLevel is marked Serializable so its arrays and
- * fields can be edited in the Inspector.
+ * and highlightColor from it. StartTutorial and StoryParts are OverworldSectionLevel objects in
+ * the scene.
  */
 using System;
 using UnityEngine;
-[Serializable]
-public struct OverworldSectionLevel{
-    public OverworldSectionLevel(string toName,string description){
-        this.toName = toName;
-        this.Description = description;
-    }
-    public string toName;
-    public string Description;
-}
 public class LevelContainer : MonoBehaviour
 {
     /// <summary>

@@ -67,7 +67,7 @@ public class OverworldManager : Singleton<OverworldManager>
     public void startLevel()
     {
         currentSection.passLevel();
-        if (currentSection.type == OverworldSection.OverworldSectionType.Story)
+        if (currentSection.type == OverworldSection.sectionType.storySection)
             return;
         else
             overworldPlayer.enterLevel();

@@ -1,6 +1,6 @@
 /*
  * Gives each type T a static Instance that finds the first active T in the scene on first use and
- * caches it.
+ * caches it. When the scene has none, one is made on a new GameObject named after T.
  */
 using UnityEngine;
 
@@ -19,10 +19,11 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
             if (instance == null)
             {
                 instance = (T)FindObjectOfType(typeof(T));
-                // If nothing is found, an error is logged and null is returned, and the next
-                // access searches again.
+                // If nothing is found, an error is logged and a new T is made on a GameObject
+                // named after T.
                 if (instance == null)
                 {Debug.LogError("An instance of " + typeof(T) + " is needed in the scene, but there is none.");
+                    instance = new GameObject(typeof(T).ToString()).AddComponent<T>();
                         }
             }
 

@@ -57,6 +57,6 @@ public class Tentacle : MonoBehaviour
 	{
 		anim.SetBool("Appeared", true);
 		appearSmoke.gameObject.SetActive(true);
-		Singleton<AudioManager>.Instance.PlaySound(Sound.appear);
+		Singleton<AudioManager>.Instance.PlaySound(AudioManager.SoundType.Appear);
 	}
 }

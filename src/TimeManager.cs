@@ -69,7 +69,7 @@ public class TimeManager : Singleton<TimeManager>
         timeScaleChangeSpeed = 1.0f;
     }
 
-    public void setTimeScale(float scale, bool instant, float duration, float resetSpeed)
+    public void setTimeScale(float scale, bool unscaled, float duration, float resetSpeed)
     {
         stopCurrentCoroutine();
 

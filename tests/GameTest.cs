@@ -1,0 +1,43 @@
+// Base of the tests: each test builds the start's scene on fresh save data in a folder of its own,
+// with the console captured, and drives it with the start's commands or the handlers buttons call.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "tower-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly StringWriter log = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected GameTest()
+    {
+        Console.SetOut(log);
+        Scene.Build(dataPath);
+        Engine.Wait(1);
+    }
+
+    /// <summary>Builds the scene again on the same save data, as a second start would.</summary>
+    protected void Restart()
+    {
+        Scene.Build(dataPath);
+        Engine.Wait(1);
+    }
+
+    protected static void Run(params string[] commands)
+    {
+        foreach (string c in commands) Engine.Command(c);
+    }
+
+    protected static T The<T>() where T : MonoBehaviour => Singleton<T>.Instance;
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Engine.Reset(dataPath);
+        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+    }
+}
