@@ -45,7 +45,8 @@ public static partial class Scene
         const Section.sectionType spawnable = Section.sectionType.spawnable, story = Section.sectionType.story;
         Section start = NewPiece("StartPiece", 1.5f, story);
 
-        Section straight = NewPiece("StraightPiece", 1, spawnable, 8);
+        Section straight = NewPiece("StraightPiece", 1, spawnable, 10);
+        straight.flippable = true;
         straight.spawnCoinChance = 0.8f;
         straight.spawnFlyingEnemyChance = 0.4f;
         straight.spawnWallEnemyChance = 0.25f;

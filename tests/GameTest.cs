@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Console.SetOut(log);
+        UnityEngine.Random.InitState(1);
         Scene.Build(dataPath);
         Engine.Wait(1);
     }

@@ -82,6 +82,7 @@ namespace UnityEngine
             }
             else comps.Add(c);
             Engine.components.Add(c);
+            if (c is Collider2D collider) Engine.colliders.Add(collider);
         }
 
         public Transform transform => tr;
@@ -171,8 +172,9 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
+                Engine.version++;
                 if (!Engine.running || !awoken || !go.activeInHierarchy) return;
-                if (value && !enabledCalled) { enabledCalled = true; Engine.Send(this, "OnEnable"); }
+                if (value && !enabledCalled) { Engine.Enabled(this); Engine.Send(this, "OnEnable"); }
                 else if (!value && enabledCalled) { enabledCalled = false; Engine.Send(this, "OnDisable"); }
             }
         }

@@ -86,8 +86,18 @@ namespace UnityEngine
         const float Contact = 0.001f;
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-        static List<Collider2D> ActiveColliders() =>
-            Engine.components.OfType<Collider2D>().Where(c => !c.destroyed && c.isActiveAndEnabled).ToList();
+        static List<Collider2D> active;
+        static int activeVersion = -1;
+
+        static List<Collider2D> ActiveColliders()
+        {
+            if (activeVersion != Engine.version || active == null)
+            {
+                active = Engine.colliders.Where(c => c.isActiveAndEnabled).ToList();
+                activeVersion = Engine.version;
+            }
+            return active;
+        }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
@@ -169,11 +179,12 @@ namespace UnityEngine
         static void Touching(List<Collider2D> all, Dictionary<Collider2D, Rigidbody2D> bodies)
         {
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            Dictionary<Collider2D, Bounds> boxes = all.ToDictionary(c => c, c => c.bounds);
             foreach (Collider2D a in all)
             {
                 Rigidbody2D bodyA = bodies[a];
                 if (bodyA == null) continue;
-                Bounds boundsA = a.bounds;
+                Bounds boundsA = boxes[a];
                 foreach (Collider2D b in all)
                 {
                     if (a == b) continue;
@@ -181,7 +192,7 @@ namespace UnityEngine
                     if (bodyB == bodyA || (bodyB != null && b.id < a.id)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && bodyA.isKinematic && (bodyB == null || bodyB.isKinematic)) continue;
-                    if (boundsA.Overlaps(b.bounds, trigger ? 0 : Contact)) now.Add(a.id < b.id ? (a, b) : (b, a));
+                    if (boundsA.Overlaps(boxes[b], trigger ? 0 : Contact)) now.Add(a.id < b.id ? (a, b) : (b, a));
                 }
             }
             foreach ((Collider2D a, Collider2D b) in now)
@@ -205,6 +216,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reset() => contacts = new HashSet<(Collider2D, Collider2D)>();
+        internal static void Reset()
+        {
+            contacts = new HashSet<(Collider2D, Collider2D)>();
+            active = null;
+        }
     }
 }
