@@ -1,8 +1,9 @@
 /*
  * Purchases through Unity IAP. At Start it initialises the store with the coin packs, the no-ads
  * product and one level-unlock product per level. A completed purchase adds the coins and shows the
- * coin reward, disables ads, or unlocks the level; a failed one tells the player on the info panel,
- * and a failed no-ads purchase from the game over lets its ad countdown go on.
+ * coin reward, disables ads (giving the game over screen its buttons back), or unlocks the level; a
+ * failed one tells the player on the info panel, and a failed no-ads purchase from the game over
+ * lets its ad countdown go on.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -113,6 +114,7 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
         else if (id == noAdsID)
         {
             Singleton<MainManager>.Instance.disableAds();
+            Singleton<UIManager>.Instance.GameOverAdEnded();
         }
         else if (id.StartsWith(unlockLevelID))
         {
