@@ -165,8 +165,9 @@ public static partial class Scene
     static Section NotePiece(int id)
     {
         Section piece = NewPiece("NotePiece" + (id + 1), 1.2f, Section.sectionType.story);
+        // The note is taken anywhere across the tower.
         GameObject note = SpriteObj("Note", piece.transform, 0, -0.6f, "note").gameObject;
-        Box(note, 0.2f, 0.2f, true);
+        Box(note, 1.2f, 0.2f, true);
         CollectableLevelUnlocker unlocker = Add<CollectableLevelUnlocker>(note);
         unlocker.ID = id;
         unlocker.pickupSprite = SpriteObj("NotePaper", note.transform, 0, 0, "paper").gameObject;
