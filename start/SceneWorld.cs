@@ -138,7 +138,7 @@ public static partial class Scene
                 OverworldSectionLevel part = SectionLevel("Note" + note, level.transform,
                     new[] { "Lost note " + (note + 1) + ".", "Someone fell here before you.", "They left this behind." });
                 part.spawnablePieceForStory = note;
-                part.progressRequirement = 30 + 40 * k;
+                part.progressRequirement = 60 + 40 * k;
                 return part;
             }).ToArray();
             spawn.levels.Add(level);

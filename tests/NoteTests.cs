@@ -7,10 +7,12 @@ public class NoteTests : GameTest
 {
     Player player => The<Player>();
 
+    /// <summary>Starts a run past the level's tutorial, with a player whom enemies and spikes leave alone.</summary>
     void StartRun(int level)
     {
         The<MainManager>().CompletedLevelProgress(level);
         The<GamePlayManager>().startLevel(level);
+        player.isImmune = true;
         Engine.Wait(2.5f);
     }
 

@@ -89,6 +89,7 @@ public class RunTests : GameTest
     public void CoinsKillsCombosHeartsAndPowerupsOfARun()
     {
         StartRun(0);
+        player.isImmune = true;
         spawnPoolForObjects collectables = The<SpawnManager>().spawnPool.currencyPool;
         collectables.spawnSpecificGO(player.transform.position, Quaternion.identity, Vector2.one, 0, 0);
         Engine.Wait(0.3f);
@@ -100,7 +101,11 @@ public class RunTests : GameTest
         LeapIntoEnemy();
         Engine.Wait(0.5f);
         Assert.Contains("3 COMBO", Engine.ScreenText());
-        for (int i = 0; i < 40 && !log.ToString().Contains("GOT COMBO OF: 3"); i++) Engine.Wait(0.1f);
+        for (int i = 0; i < 40 && !log.ToString().Contains("GOT COMBO OF: 3"); i++)
+        {
+            Engine.Click("NextStory");
+            Engine.Wait(0.1f);
+        }
         Assert.Contains("+9!", Engine.ScreenText());
         Assert.True(The<SpawnManager>().score - before > 30 + 9);
 
@@ -109,6 +114,7 @@ public class RunTests : GameTest
         Assert.Contains("(DoubleCoins powerup)", Engine.ScreenText());
         Assert.Contains("13s", Engine.ScreenText());
 
+        player.isImmune = false;
         The<SpawnManager>().spawnPool.flyingEnemyPool.spawnSpecificGO(player.transform.position, Quaternion.identity, Vector2.one, 0, 0);
         Engine.Wait(0.2f);
         Assert.Equal(0, player.getHealth());

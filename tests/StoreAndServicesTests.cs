@@ -16,8 +16,9 @@ public class StoreAndServicesTests : GameTest
         Random.InitState(3);
         OpenLevelSelect();
         Run("click PlayLevel", "wait 3");
-        for (int i = 0; i < 5; i++) Run("click NextStory", "wait 1");
+        for (int i = 0; i < 10 && (i < 2 || The<UIManager>().scrStory.gameObject.activeSelf); i++) Run("click NextStory", "wait 1");
         Run("click HintButton", "wait 1", "tap", "wait 1", "tap left", "wait 1");
+        for (int i = 0; i < 10 && The<UIManager>().scrStory.gameObject.activeSelf; i++) Run("click NextStory", "wait 1");
         The<Player>().removeHealth(1);
         Run("wait 3");
         Assert.Equal(UIManager.UIState.gameOver, The<UIManager>().state);
