@@ -116,7 +116,7 @@ public class SpawnManager : Singleton<SpawnManager>
     void spawnPieces()
     {
         Player player = Singleton<Player>.Instance;
-        while (nextPieceY > player.transform.position.y - spawnDistanceBelowPlayer)
+        while (nextPieceY > lastPlayerY - spawnDistanceBelowPlayer)
         {
             Vector2 pos = new Vector2(0, nextPieceY);
             if (fixedPieces.Count > 0)

@@ -98,7 +98,7 @@ public class UiScrInGame : UiScreen {
 		}
 		
 		hearts = new List<UiIngameHeart>();
-		foreach (var item in healthMeter.transform.GetComponentsInChildren<UiIngameHeart>()) {
+		foreach (var item in healthMeter.transform.GetComponentsInChildren<UiIngameHeart>(true)) {
 			hearts.Add(item);
 		}
 
