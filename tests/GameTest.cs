@@ -35,6 +35,20 @@ public abstract class GameTest : IDisposable
 
     protected static T The<T>() where T : MonoBehaviour => Singleton<T>.Instance;
 
+    /// <summary>Reads a story on screen to its end, as its Next button does.</summary>
+    protected static void CloseStory()
+    {
+        for (int i = 0; i < 10 && The<UIManager>().scrStory.gameObject.activeSelf; i++) Run("click NextStory", "wait 1");
+    }
+
+    /// <summary>Ends the run: the player loses every heart left, and the game over comes.</summary>
+    protected static void EndRun()
+    {
+        CloseStory();
+        while (The<Player>().getHealth() > 0 && The<Player>().state == Player.playerState.Alive) The<Player>().removeHealth(1);
+        Engine.Wait(3);
+    }
+
     public void Dispose()
     {
         Console.SetOut(console);
