@@ -196,6 +196,7 @@ public class DailyChallengeManager : Singleton<DailyChallengeManager>
             if(currentValue < val)
             {
                 currentValue = val;
+                Singleton<MainManager>.Instance.saveCurrentChallengeProgress(currentValue);
             }
         }
         else

@@ -787,6 +787,7 @@ public class MainManager : Singleton <MainManager> {
         saveUpgrades(new int[unlockedUpgrades.Length], new bool[equippedUpgrades.Length]);
 
         completeCurrentChallenge();
+        DailyChallengeManager.Instance.currentChallenge = null;
         setTimeForChallenge(DateTime.MinValue);
         loadAllData();
     }

@@ -42,6 +42,7 @@ public class UnlockManager : Singleton<UnlockManager> {
 
         Debug.Log("Adding list of unlocks of length: " + bought.Length);
         int i = 0;
+        boughtUnlocks.Clear();
         // The position in bought is the upgrade id, so bought = {1, 0, 1} adds ids 0 and 2. Any
         // value other than 1 counts as not owned.
         foreach (int unlock in bought)

@@ -164,7 +164,7 @@ public static partial class Scene
         audio.SoundAudioContainer = Sources("Sounds", audio.transform, "Fall", "Slide", "Attack", "Land", "Damage", "Death", "Bomb",
             "NotePickup", "Collectable", "Powerup", "Hit", "MenuAmbience", "Lever", "Door", "Lightning", "LevelAmbience", "Appear", "Bullet");
         audio.UiAudioContainer = Sources("UiSounds", audio.transform, "Click", "StorySound", "RewardSound", "Swoosh", "Select", "Pop", "Counting", "CountDone");
-        audio.MusicAudioContainer = Sources("Music", audio.transform, "MenuMusic", "LevelMusic");
+        audio.MusicAudioContainer = Sources("MusicSources", audio.transform, "MenuMusic", "LevelMusic");
         return audio;
     }
 

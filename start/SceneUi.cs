@@ -115,9 +115,19 @@ public static partial class Scene
         settings.battery = Toggle("BatterySaver", menu.settings.transform, 0);
         On(DelayedBtnGet("SaveSettings", menu.settings.transform, 0, -200, "Save"), settings, w => w.SaveSettings());
         DelayedBtn("ResetData", menu.settings.transform, 0, -350, "Reset progress", out Button reset);
-        On(reset, ui, u => u.activatePanelYesNo(() => Singleton<MainManager>.Instance.resetAllSavedData(), "Reset", "Delete all saved progress?"));
+        On(reset, ui, u => u.activatePanelYesNo(() =>
+        {
+            Singleton<MainManager>.Instance.resetAllSavedData();
+            menu.setDailyChallenge();
+            menu.challengeBtn.setChallengeProgress();
+            u.panelYesNo.GetComponent<UiPanel>().Exit();
+        }, "Reset", "Delete all saved progress?"));
         DelayedBtn("BackFromSettings", menu.settings.transform, 0, -500, "Back", out Button back3);
-        On(back3, menu, m => m.returnToMainMenu());
+        On(back3, menu, m =>
+        {
+            m.settings.Exit();
+            m.returnToMainMenu();
+        });
         return menu;
     }
 

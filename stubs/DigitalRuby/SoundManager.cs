@@ -1,15 +1,23 @@
 // Stand-in for DigitalRuby.SoundManagerNamespace: SoundManager keeps the sound and music volumes,
 // and the managed play extensions play an AudioSource at those volumes. Music that starts is
-// printed, as the output a player would hear.
+// printed, as the output a player would hear. Looping sounds and music follow later volume
+// changes, as the library's managed looping sources do.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace DigitalRuby.SoundManagerNamespace
 {
     public static class SoundManager
     {
-        public static float SoundVolume { get; set; } = 1f;
-        public static float MusicVolume { get; set; } = 1f;
-        internal static void Reset() { SoundVolume = 1f; MusicVolume = 1f; }
+        static float soundVolume = 1f, musicVolume = 1f;
+        internal static readonly Dictionary<AudioSource, (float volume, bool music)> looping = new Dictionary<AudioSource, (float, bool)>();
+        public static float SoundVolume { get => soundVolume; set { soundVolume = value; Rescale(); } }
+        public static float MusicVolume { get => musicVolume; set { musicVolume = value; Rescale(); } }
+        static void Rescale()
+        {
+            foreach (var l in looping) l.Key.volume = l.Value.volume * (l.Value.music ? musicVolume : soundVolume);
+        }
+        internal static void Reset() { soundVolume = 1f; musicVolume = 1f; looping.Clear(); }
     }
 
     public static class SoundManagerExtensions
@@ -22,6 +30,7 @@ namespace DigitalRuby.SoundManagerNamespace
         public static void PlayLoopingSoundManaged(this AudioSource source, float volume)
         {
             source.loop = true;
+            SoundManager.looping[source] = (volume, false);
             source.volume = volume * SoundManager.SoundVolume;
             source.Play();
         }
@@ -29,6 +38,7 @@ namespace DigitalRuby.SoundManagerNamespace
         public static void PlayLoopingMusicManaged(this AudioSource source)
         {
             source.loop = true;
+            SoundManager.looping[source] = (1f, true);
             source.volume = SoundManager.MusicVolume;
             source.Play();
             Debug.Log("Music: " + source.name + (source.mute ? " (muted)" : ""));
