@@ -120,6 +120,7 @@ public class GamePlayManager : Singleton<GamePlayManager> {
 
     public void WinLevel(int Distance, int AcquiredCurrency, List<Enemy> killedEnemies)
     {
+        mainManager.GameOverDataForStoryLevel(AcquiredCurrency, Distance, killedEnemies);
         Singleton<UIManager>.Instance.displayWinLevelInfo(AcquiredCurrency);
     }
 

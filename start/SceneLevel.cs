@@ -314,7 +314,7 @@ public static partial class Scene
         {
             (OverworldSection.sectionType.empty, 0, new[] { "The camp at the top." }, null),
             (OverworldSection.sectionType.levelSection, 0, new[] { "Chapter one: the first descent.", "Levers open the gates below." },
-                new[] { Piece(StartPiece), Piece(Straight, true), Piece(LeverPiece), Piece(Straight, false, 0), Piece(Win) }),
+                new[] { Piece(StartPiece), Piece(Straight, true), Piece(LeverPiece), Piece(Straight, true, 0), Piece(Win) }),
             (OverworldSection.sectionType.empty, 0, new[] { "A quiet ledge." }, null),
             (OverworldSection.sectionType.levelSection, 0, new[] { "Ice and teeth.", "Something waits in the walls." },
                 new[] { Piece(StartPiece), Piece(IceRampPiece), Piece(Straight, true), Piece(TentaclePiece), Piece(Win) }),

@@ -361,18 +361,18 @@ public static partial class Scene
         return scr;
     }
 
-    static UiScrStory BuildStory(Transform root, string name = "Story")
+    static UiScrStory BuildStory(Transform root)
     {
-        UiScrStory story = NewScreen<UiScrStory>(name, root, false);
+        UiScrStory story = NewScreen<UiScrStory>("Story", root, false);
         Transform s = story.transform;
         UiFadeInEverything fader = Add<UiFadeInEverything>(story.gameObject);
         fader.fadeInDuration = 0.5f;
         fader.fadeOutDuration = 0.35f;
-        story.title = Label(name + "Title", s, "", 0, 700);
-        story.textContainer = Add<VerticalLayoutGroup>(Ui(name + "Texts", s, 0, 200, 900, 600).gameObject);
+        story.title = Label("StoryTitle", s, "", 0, 700);
+        story.textContainer = Add<VerticalLayoutGroup>(Ui("StoryTexts", s, 0, 200, 900, 600).gameObject);
         Add<UiTextResizeHeight>(story.textContainer.gameObject);
-        story.storyTextComponent = Add<UiFadeInText>(Label(name + "Line", prefabs, "").gameObject);
-        On(Btn("Next" + name, s, 0, -700, "Next"), story, t => t.nextStoryText());
+        story.storyTextComponent = Add<UiFadeInText>(Label("StoryLine", prefabs, "").gameObject);
+        On(Btn("NextStory", s, 0, -700, "Next"), story, t => t.nextStoryText());
         return story;
     }
 
@@ -381,14 +381,7 @@ public static partial class Scene
         UiScrOverworldControl ctrl = NewScreen<UiScrOverworldControl>("Overworld", root, true);
         Transform s = ctrl.transform;
         ctrl.cam = camera;
-        // The overworld's own story screen: after its texts, BeginSection ends the section's
-        // story, which passes it and brings back the controls.
-        ctrl.storyScreen = BuildStory(root, "OverworldStory");
-        On(Btn("BeginSection", ctrl.storyScreen.transform, 0, -830, "Go on"), ctrl, c =>
-        {
-            c.currentOS.OnLastInteraction();
-            c.storyScreen.Disable();
-        });
+        ctrl.storyScreen = ui.scrStory;
         ctrl.prevLevelBtn = DelayedBtn("PreviousSection", s, -380, -560, "<", out Button prev);
         On(prev, ctrl, c => c.prevLevel());
         ctrl.nextLevelBtn = DelayedBtn("NextSection", s, 380, -560, ">", out Button next);
