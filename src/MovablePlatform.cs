@@ -47,6 +47,7 @@ public class MovablePlatform : ToggleObject {
 
         openedAmount = 0;
         door.localRotation = Quaternion.identity;
+        door.localPosition = startPos;
         
     }
 

@@ -121,6 +121,7 @@ public static partial class Scene
 
         Section bulletPiece = NewPiece("BulletPiece", 1.5f, story);
         Point(bulletPiece, "EnemySpawnPoint", 0, -0.9f);
+        Ground(bulletPiece.transform, "BulletLedge", -0.35f, -1.3f, 0.5f);
         Section riserPiece = NewPiece("RiserPiece", 1.5f, story);
         Point(riserPiece, "EnemyWallSpawn", 0.5f, -1.3f);
         Section bossPiece = NewPiece("BossPiece", 2, story);
