@@ -113,6 +113,11 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
         else if (id == noAdsID)
         {
             Singleton<MainManager>.Instance.disableAds();
+            if (buyingNoAdsFromGameOver)
+            {
+                buyingNoAdsFromGameOver = false;
+                Singleton<UIManager>.Instance.GameOverAdEnded();
+            }
         }
         else if (id.StartsWith(unlockLevelID))
         {

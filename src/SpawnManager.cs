@@ -94,7 +94,7 @@ public class SpawnManager : Singleton<SpawnManager>
                 fixedPieces.AddRange(currentLevel.StartTutorial.extendedLevelSectionList);
             }
         }
-        spawnPieces();
+        spawnPieces(player.startPosition.y);
     }
 
     void Update()
@@ -110,13 +110,14 @@ public class SpawnManager : Singleton<SpawnManager>
             Singleton<UIManager>.Instance.scrInGame.setScore((int)score);
         }
         lastPlayerY = player.transform.position.y;
-        spawnPieces();
+        spawnPieces(lastPlayerY);
     }
 
-    void spawnPieces()
+    //places pieces down to spawnDistanceBelowPlayer below playerY
+    void spawnPieces(float playerY)
     {
         Player player = Singleton<Player>.Instance;
-        while (nextPieceY > player.transform.position.y - spawnDistanceBelowPlayer)
+        while (nextPieceY > playerY - spawnDistanceBelowPlayer)
         {
             Vector2 pos = new Vector2(0, nextPieceY);
             if (fixedPieces.Count > 0)

@@ -46,6 +46,7 @@ public static partial class Scene
         Section start = NewPiece("StartPiece", 1.5f, story);
 
         Section straight = NewPiece("StraightPiece", 1, spawnable, 8);
+        straight.flippable = true;
         straight.spawnCoinChance = 0.8f;
         straight.spawnFlyingEnemyChance = 0.4f;
         straight.spawnWallEnemyChance = 0.25f;

@@ -417,6 +417,7 @@ public static partial class Scene
         UiPanel yesNo = Panel<UiPanel>("YesNo", panels, "", "");
         ui.panelYesNo = Add<UIYesNoPanel>(yesNo.gameObject);
         ui.panelYesNo.yesBtn = Btn("Yes", yesNo.transform, -200, -300, "Yes");
+        On(ui.panelYesNo.yesBtn, yesNo, p => p.Exit());
         ui.panelYesNo.noBtn = Btn("No", yesNo.transform, 200, -300, "No");
 
         UiPanel info = Panel<UiPanel>("Info", panels, "", "");
