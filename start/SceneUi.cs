@@ -120,7 +120,6 @@ public static partial class Scene
             Singleton<MainManager>.Instance.resetAllSavedData();
             menu.setDailyChallenge();
             menu.challengeBtn.setChallengeProgress();
-            u.panelYesNo.GetComponent<UiPanel>().Exit();
         }, "Reset", "Delete all saved progress?"));
         DelayedBtn("BackFromSettings", menu.settings.transform, 0, -500, "Back", out Button back3);
         On(back3, menu, m =>
@@ -420,6 +419,7 @@ public static partial class Scene
         UiPanel yesNo = Panel<UiPanel>("YesNo", panels, "", "");
         ui.panelYesNo = Add<UIYesNoPanel>(yesNo.gameObject);
         ui.panelYesNo.yesBtn = Btn("Yes", yesNo.transform, -200, -300, "Yes");
+        On(ui.panelYesNo.yesBtn, yesNo, p => p.Exit());
         ui.panelYesNo.noBtn = Btn("No", yesNo.transform, 200, -300, "No");
 
         UiPanel info = Panel<UiPanel>("Info", panels, "", "");
