@@ -71,12 +71,12 @@ public static partial class Scene
         ice.spawnCoinChance = 0.5f;
         Point(ice, "CoinSpawnPoint", 0, -0.6f);
 
-        Section goo = NewPiece("GooPiece", 1.2f, spawnable, 4, null, "GooWall");
+        Section goo = NewPiece("GooPiece", 1.2f, spawnable, 4, "GooWall");
         goo.balance = -0.2f;
         goo.flippable = true;
         goo.spawnCurveValue = 0.1f;
         goo.spawnWallEnemyChance = 0.5f;
-        Point(goo, "EnemyWallSpawn", 0.5f, -0.9f);
+        Point(goo, "EnemyWallSpawn", -0.5f, -0.9f);
 
         Section spikes = NewPiece("SpikePiece", 1, spawnable, 4);
         spikes.balance = 0.3f;
@@ -326,7 +326,7 @@ public static partial class Scene
             (OverworldSection.sectionType.levelSection, 2, new[] { "Something big follows you down." },
                 new[] { Piece(StartPiece), Piece(BossPiece), Piece(Straight, true), Piece(Win) }),
             (OverworldSection.sectionType.levelSection, 3, new[] { "The last fall." },
-                new[] { Piece(StartPiece), Piece(Straight, true), Piece(Ledge), Piece(Win) }),
+                new[] { Piece(StartPiece), Piece(IceWalls), Piece(Straight), Piece(GooWalls), Piece(Ledge), Piece(Win) }),
             (OverworldSection.sectionType.storySection, 3, new[] { "The bottom of the tower." }, null),
         };
         float x = manager.sectionStep;

@@ -75,4 +75,64 @@ public class MechanicsTests : GameTest
         Assert.True(player.transform.position.y < gate.transform.position.y + 0.3f);
         Assert.Equal(0, platform.door.localPosition.y, 2);
     }
+
+    [Fact]
+    public void RampsWallsTentaclesBulletsRisersAndBossesDoWhatTheirPiecesSay()
+    {
+        PlayStoryLevel(1);
+        Tentacle tentacle = Active<Tentacle>();
+        Assert.False(tentacle.anim.GetBool("Appeared"));
+        Assert.True(Until(() => player.getVelocity().x > 2, 3));
+        Assert.True(Until(() => tentacle.anim.GetBool("Appeared"), 3));
+
+        PlayStoryLevel(2);
+        EnemyBullet bullet = Active<EnemyBullet>();
+        EnemyMoveUp riser = Active<EnemyMoveUp>();
+        float riserStart = riser.transform.position.y;
+        Assert.True(Until(() => bullet.hitEffects.gameObject.activeSelf, 5));
+        Engine.Tap(true);
+        Assert.True(Until(() => riser.transform.position.y > riserStart + 0.2f, 3));
+
+        PlayStoryLevel(3);
+        Boss boss = Active<Boss>();
+        Run("wait 1");
+        Assert.True(boss.bossMonster.activeSelf);
+        Assert.Equal(player.transform.position.y, boss.transform.position.y, 1);
+
+        PlayStoryLevel(4);
+        Section ice = Engine.FindActive("IcePiece(Clone)").GetComponent<Section>(), goo = Engine.FindActive("GooPiece(Clone)").GetComponent<Section>();
+        Assert.True(Until(() => player.transform.position.y < ice.transform.position.y - 0.8f, 3));
+        float onIce = player.getVelocity().y;
+        Assert.True(Until(() => player.transform.position.y < goo.transform.position.y - 1.1f, 3));
+        float onGoo = player.getVelocity().y;
+        Assert.True(onIce < -1.2f * player.fallSpeed);
+        Assert.True(onGoo > -player.fallSpeed);
+    }
+
+    [Fact]
+    public void BombsAndLightningKillTheEnemiesAroundThePlayer()
+    {
+        The<MainManager>().addCurrency(500);
+        The<UnlockManager>().buyUnlock(5);
+        The<MainManager>().CompletedLevelProgress(0);
+        The<GamePlayManager>().startLevel(0);
+        Engine.Wait(2.5f);
+        player.isImmune = true;
+        spawnPoolForObjects flyers = The<SpawnManager>().spawnPool.flyingEnemyPool;
+        Vector3 below = player.transform.position - new Vector3(0, 0.4f);
+        flyers.spawnSpecificGO(below, Quaternion.identity, Vector2.one, 0, 0);
+        Enemy near = flyers.instantiatedGos.Select(o => o.GetComponent<Enemy>()).First(e => e.gameObject.activeSelf && e.transform.position == below);
+        Engine.Tap(true);
+        Assert.NotNull(Engine.FindActive("Bomb(Clone)"));
+        Assert.True(Until(() => !near.gameObject.activeSelf, 3));
+
+        The<SpawnManager>().spawnPool.currencyPool.spawnSpecificGO(player.transform.position, Quaternion.identity, Vector2.one, 0, 6);
+        Run("wait 0.2");
+        Vector3 aside = player.transform.position + new Vector3(player.transform.position.x < 0 ? 0.8f : -0.8f, 0);
+        flyers.spawnSpecificGO(aside, Quaternion.identity, Vector2.one, 0, 0);
+        Enemy electrified = flyers.instantiatedGos.Select(o => o.GetComponent<Enemy>()).First(e => e.gameObject.activeSelf && e.transform.position == aside);
+        Assert.True(Until(() => !electrified.gameObject.activeSelf, 1));
+        Assert.True(player.flashBG.GetComponent<SpriteRenderer>().enabled);
+        Assert.Contains("Trying to electrify enemy", log.ToString());
+    }
 }
