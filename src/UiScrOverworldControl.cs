@@ -114,7 +114,8 @@ public class UiScrOverworldControl : UiScreen {
     }
 
     private void Update() {
-        // A level section's story has been read to its end: the section is passed and the controls come back.
+        // A level section's story has been read to its end: the section is passed and the
+        // controls come back.
         if (isDisplayingOverlay && !storyScreen.gameObject.activeSelf) {
             currentOS.OnLastInteraction();
         }
