@@ -9,7 +9,7 @@ public class AdsAndPauseTests : GameTest
     static readonly string[] playFirstLevel = { "click Play", "wait 1", "click Endless", "wait 1", "click Levels", "wait 2", "click PlayLevel", "wait 3" };
 
     // Starts an endless run of the first level as a player who has played it before.
-    void StartRun(int seed = 3)
+    void StartReturningPlayersRun(int seed = 3)
     {
         UnityEngine.Random.InitState(seed);
         The<MainManager>().totalDistance = 100;
@@ -39,7 +39,7 @@ public class AdsAndPauseTests : GameTest
         Assert.Contains("[Restart]", Screen);
         Assert.Equal(0, Count("Review:"));
         Run("click Menu", "wait 1");
-        StartRun();
+        StartReturningPlayersRun();
         for (int game = 2; game <= 3; game++)
         {
             GameOver(1);
@@ -64,7 +64,7 @@ public class AdsAndPauseTests : GameTest
     [Fact]
     public void WatchingTheRewardedAdDoublesTheRunsCoins()
     {
-        StartRun();
+        StartReturningPlayersRun();
         GameOver(4);
         int saved = The<MainManager>().getCurrency();
         Run("click DoubleCoins", "wait 1");
@@ -79,7 +79,7 @@ public class AdsAndPauseTests : GameTest
     [Fact]
     public void AnUnpaidNoAdsPurchaseTellsThePlayerAndTheAdGoesOn()
     {
-        StartRun();
+        StartReturningPlayersRun();
         The<AdManager>().gamesBetweenAds = 1;
         GameOver(1);
         Run("wait 0.5", "click NoAdsGameOver", "wait 0.5");
@@ -97,7 +97,7 @@ public class AdsAndPauseTests : GameTest
     [Fact]
     public void APaidNoAdsPurchaseEndsTheCountdownWithoutAdAndNoLaterGameShowsOne()
     {
-        StartRun();
+        StartReturningPlayersRun();
         The<AdManager>().gamesBetweenAds = 1;
         GameOver(1);
         UnityPurchasing.answersPaid = true;
@@ -114,7 +114,7 @@ public class AdsAndPauseTests : GameTest
     [Fact]
     public void PauseStopsTheRunAndResumeGoesOnAfterTheCountdown()
     {
-        StartRun();
+        StartReturningPlayersRun();
         Run("tap", "wait 0.5", "tap", "wait 0.5");
         Transform player = The<Player>().transform;
         The<SpawnManager>().spawnPool.flyingEnemyPool.spawnSpecificGO(player.position - Vector3.up * 2, Quaternion.identity, Vector2.one, 0, 0);
@@ -146,7 +146,7 @@ public class AdsAndPauseTests : GameTest
     [Fact]
     public void MenuFromPauseAsksFirstNoKeepsTheRunPausedYesGoesToTheMainMenu()
     {
-        StartRun();
+        StartReturningPlayersRun();
         Run("tap", "wait 0.5", "click Pause", "click MenuFromPause", "wait 1");
         Assert.Contains("Are you sure you want to exit to main menu?", Screen);
         Vector3 at = The<Player>().transform.position;

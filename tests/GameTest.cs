@@ -35,6 +35,14 @@ public abstract class GameTest : IDisposable
 
     protected static T The<T>() where T : MonoBehaviour => Singleton<T>.Instance;
 
+    /// <summary>Starts an endless run of the level as its play button does, past the level's first-run tutorial.</summary>
+    protected static void StartRun(int level)
+    {
+        The<MainManager>().CompletedLevelProgress(level);
+        The<GamePlayManager>().startLevel(level);
+        Engine.Wait(2.5f);
+    }
+
     /// <summary>Reads a story on screen to its end, as its Next button does.</summary>
     protected static void CloseStory()
     {

@@ -7,15 +7,6 @@ public class NoteTests : GameTest
 {
     Player player => The<Player>();
 
-    /// <summary>Starts a run past the level's tutorial, with a player whom enemies and spikes leave alone.</summary>
-    void StartRun(int level)
-    {
-        The<MainManager>().CompletedLevelProgress(level);
-        The<GamePlayManager>().startLevel(level);
-        player.isImmune = true;
-        Engine.Wait(2.5f);
-    }
-
     /// <summary>Plays on, leaping off ledges, until a note's piece has come, and returns its note.</summary>
     CollectableLevelUnlocker NextNote()
     {
@@ -33,6 +24,7 @@ public class NoteTests : GameTest
     public void TouchingANoteSavesItAndTellsItsStory()
     {
         StartRun(0);
+        player.isImmune = true;
         Assert.Equal(0, NextNote().ID);
         for (int i = 0; i < 300 && !The<PauseManager>().isPaused; i++)
         {
@@ -67,6 +59,7 @@ public class NoteTests : GameTest
         Restart();
         Assert.True(The<MainManager>().isCollectableUnlockTaken(0));
         StartRun(0);
+        player.isImmune = true;
         Assert.Equal(1, NextNote().ID);
     }
 

@@ -8,14 +8,6 @@ public class RunTests : GameTest
 {
     Player player => The<Player>();
 
-    /// <summary>Starts an endless run of the level as its play button does, past the level's first-run tutorial.</summary>
-    void StartRun(int level)
-    {
-        The<MainManager>().CompletedLevelProgress(level);
-        The<GamePlayManager>().startLevel(level);
-        Engine.Wait(2.5f);
-    }
-
     /// <summary>Leaps and meets a flying enemy on the way, as a tap into an enemy does.</summary>
     void LeapIntoEnemy()
     {
