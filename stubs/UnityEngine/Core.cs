@@ -249,8 +249,6 @@ namespace UnityEngine
             });
             if (worldPositionStays) position = world;
         }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public void SetSiblingIndex(int index)
         {
             if (parentTr == null) return;

@@ -151,7 +151,6 @@ namespace UnityEngine
         public static float Exp(float f) => (float)Math.Exp(f);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Min(float a, float b) => a < b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0f, 1f);
         public static float MoveTowards(float current, float target, float maxDelta) =>
             Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;

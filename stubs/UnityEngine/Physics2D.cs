@@ -62,14 +62,11 @@ namespace UnityEngine
     public sealed class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -113,7 +110,7 @@ namespace UnityEngine
                 if (t0 < bestT)
                 {
                     bestT = t0;
-                    best = new RaycastHit2D { collider = c, distance = t0, point = origin + d * t0 };
+                    best = new RaycastHit2D { collider = c };
                 }
             }
             return best;

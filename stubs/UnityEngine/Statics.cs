@@ -36,7 +36,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("WARNING: " + message);
         public static void LogError(object message) => Console.WriteLine("ERROR: " + message);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
