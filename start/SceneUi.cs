@@ -262,13 +262,19 @@ public static partial class Scene
         UiScrPause pause = NewScreen<UiScrPause>("PauseScreen", root, false);
         Transform s = pause.transform;
         Label("PauseTitle", s, "Paused", 0, 600);
-        Label("PauseScoreLabel", s, "Score", 0, 350);
-        pause.textScoreValue = Counter("PauseScore", s, 0, 280);
-        Label("PauseCoinsLabel", s, "Coins", 0, 150);
-        pause.textCoinValue = Counter("PauseCoins", s, 0, 80);
+        (pause.textScoreValue, pause.textCoinValue) = ScoreAndCoins("Pause", s, 350);
         On(Btn("Resume", s, 0, -200, "Resume"), pause, p => Game.disablePause());
         On(Btn("MenuFromPause", s, 0, -350, "Menu"), pause, p => Game.ExitToMenuWithPrompt());
         return pause;
+    }
+
+    /// <summary>A run's score and coins, each a caption above a counter, from height y down.</summary>
+    static (UiTextCountToValue score, UiTextCountToValue coins) ScoreAndCoins(string name, Transform parent, float y)
+    {
+        Label(name + "ScoreLabel", parent, "Score", 0, y);
+        UiTextCountToValue score = Counter(name + "Score", parent, 0, y - 70);
+        Label(name + "CoinsLabel", parent, "Coins", 0, y - 200);
+        return (score, Counter(name + "Coins", parent, 0, y - 270));
     }
 
     static UiGameOverScreen BuildGameOver(Transform root, UIManager ui)
@@ -276,10 +282,7 @@ public static partial class Scene
         UiGameOverScreen over = NewScreen<UiGameOverScreen>("GameOver", root, true);
         Transform s = over.transform;
         Label("GameOverTitle", s, "Game over", 0, 700);
-        Label("FinalScoreLabel", s, "Score", 0, 500);
-        over.textScoreValue = Counter("FinalScore", s, 0, 430);
-        Label("FinalCoinsLabel", s, "Coins", 0, 300);
-        over.textCoinValue = Counter("FinalCoins", s, 0, 230);
+        (over.textScoreValue, over.textCoinValue) = ScoreAndCoins("Final", s, 500);
         over.dailyChallengeCompleted = Add<DailyChallengeCompleted>(Ui("ChallengeReward", s, 0, 120).gameObject);
         over.dailyChallengeCompleted.textValue = Label("ChallengeRewardText", over.dailyChallengeCompleted.transform, "");
         UiFitToContentVertical fit = Add<UiFitToContentVertical>(Ui("ChallengeRewardLabel", over.dailyChallengeCompleted.transform).gameObject);
