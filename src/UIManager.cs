@@ -235,10 +235,11 @@ public class UIManager : Singleton<UIManager>
 	public void activatePanelStore()
 	{
 		bool isAvailable = Singleton<IAPManager>.Instance.IsInitialized();
-		// The store opens either way; if purchasing is not ready, it tells the player so and
-		// initialization starts.
-		storePanel.gameObject.SetActive (true);
-		if (!isAvailable) {
+		// If purchasing is not ready, the store stays closed and only initialization starts; the
+		// caller must open it again later.
+		if (isAvailable) {
+			storePanel.gameObject.SetActive (true);
+		} else {
 			Singleton<IAPManager>.instance.InitializePurchasing ();
 		}
 	}

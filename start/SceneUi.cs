@@ -396,6 +396,8 @@ public static partial class Scene
         });
         ctrl.storeButton = DelayedBtn("OverworldStore", s, 0, -700, "Store", out Button store);
         On(store, ui, u => u.activatePanelStore());
+        // setButtons turns these on where they belong: they start off.
+        foreach (ButtonAnimationsWithDelay b in new[] { ctrl.prevLevelBtn, ctrl.nextLevelBtn, ctrl.playLevelButton, ctrl.storeButton }) b.gameObject.SetActive(false);
         ctrl.settingsButton = DelayedBtn("OverworldMenu", s, 0, -830, "Menu", out Button menu);
         On(menu, ctrl, c => Game.backToMain());
         return ctrl;

@@ -28,7 +28,10 @@ public class OverworldTests : GameTest
     {
         The<MainManager>().addCurrency(10);
         EnterOverworld();
-        Run("click PreviousSection", "wait 1");
+        // The camp has no level: no Play, and nothing before it.
+        string camp = Engine.ScreenText();
+        Assert.DoesNotContain("[PlaySection]", camp);
+        Assert.DoesNotContain("[PreviousSection]", camp);
         Assert.Equal(0, The<UIManager>().scrOverworldControl.currentLevel);
 
         Run("click NextSection", "wait 3");

@@ -25,22 +25,22 @@ public class StoreAndServicesTests : GameTest
     }
 
     [Fact]
-    public void StoreListsTheCoinPacksOrTellsThatPurchasingIsNotReady()
+    public void StoreStaysClosedUntilPurchasingIsReadyThenListsTheCoinPacks()
     {
+        // A tap on Store before the store has answered initialisation.
+        Scene.Build(dataPath);
+        Assert.False(The<IAPManager>().IsInitialized());
+        The<UIManager>().activatePanelStore();
+        Assert.False(The<UIManager>().storePanel.gameObject.activeSelf);
+        Engine.Wait(1);
+        Assert.True(The<IAPManager>().IsInitialized());
+
         Run("click Store", "wait 1");
         string screen = Engine.ScreenText();
         Assert.Contains("1,000", screen);
         Assert.Contains("5,000", screen);
         Assert.Contains("$0.99", screen);
         Assert.Contains("Unlock more upgrades!", screen);
-
-        // A tap on Store before the store has answered initialisation.
-        Scene.Build(dataPath);
-        Assert.False(The<IAPManager>().IsInitialized());
-        The<UIManager>().activatePanelStore();
-        Engine.Wait(1);
-        Assert.Contains("Store error", Engine.ScreenText());
-        Assert.True(The<IAPManager>().IsInitialized());
     }
 
     [Fact]

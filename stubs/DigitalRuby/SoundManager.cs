@@ -1,7 +1,7 @@
 // Stand-in for DigitalRuby.SoundManagerNamespace: SoundManager keeps the sound and music volumes,
 // and the managed play extensions play an AudioSource at those volumes. Music that starts is
 // printed, as the output a player would hear. Looping sounds and music follow later volume
-// changes, as the library's managed looping sources do.
+// changes, as the library's managed looping sources do, and a new music track stops the others.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,6 +37,9 @@ namespace DigitalRuby.SoundManagerNamespace
 
         public static void PlayLoopingMusicManaged(this AudioSource source)
         {
+            // Managed music plays one track at a time: the others stop.
+            foreach (var l in SoundManager.looping)
+                if (l.Value.music && l.Key != source) l.Key.Stop();
             source.loop = true;
             SoundManager.looping[source] = (1f, true);
             source.volume = SoundManager.MusicVolume;
