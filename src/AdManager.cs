@@ -48,10 +48,10 @@ public class AdManager : Singleton<AdManager>
         }
     }
 
-    //goes on for one second, as UiTextCountdownSeconds.ContinueCountdown does
+    //goes on for the seconds the game-over screen's ad countdown has left
     public void ContinueAdsCoroutine()
     {
-        adCoroutine = StartCoroutine(showAdAfter(1));
+        adCoroutine = StartCoroutine(showAdAfter(Singleton<UIManager>.Instance.scrGameOver.adsCountdown.timeLeft));
     }
 
     IEnumerator showAdAfter(float time)

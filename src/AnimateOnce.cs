@@ -26,14 +26,14 @@ public class AnimateOnce : MonoBehaviour
     void Update()
     {
         t += Time.deltaTime;
-        if(i < sprites.Length - 1 &&  t >= frameDuration){
+        if(i < sprites.Length &&  t >= frameDuration){
             spriteRenderer.sprite = sprites[i];
             i++;
             // Subtracting rather than zeroing keeps the leftover time, so frames do not drift
             // late.
             t-= frameDuration;
             Debug.Log("Frame " + i + "Completed, elapsed time now = " + t);
-        }else if(i >= sprites.Length-1){
+        }else if(i >= sprites.Length && t >= frameDuration){
             gameObject.SetActive(false);
         }
     }

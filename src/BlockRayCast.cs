@@ -100,9 +100,9 @@ public class BlockRayCast : MonoBehaviour
                 
                 Debug.DrawRay( rayOrigin, Vector2.right * directionX * rayLength, Color.green);
                 if(directionX == -1){
-                    tagFromRight = HitFilter2D.collider.tag;
-                }else{
                     tagFromLeft = HitFilter2D.collider.tag;
+                }else{
+                    tagFromRight = HitFilter2D.collider.tag;
                 }
 
                 return true;

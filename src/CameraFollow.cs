@@ -32,7 +32,7 @@ public class CameraFollow : MonoBehaviour {
         }
         else if (cameraState == camState.transition)
         {
-            if ((transform.position - followTarget.position).magnitude < 0.1)
+            if (((Vector2)transform.position - (new Vector2(followTarget.position.x * 0.1f, followTarget.position.y) + cameraOffset)).magnitude < 0.1)
             {
                 cameraState = camState.following;
             }

@@ -88,7 +88,7 @@ public class CollectableCurrency : MonoBehaviour {
 
         if (floating)
         {
-            floatY = (Vector2)transform.position + new Vector2(Mathf.Sin(Time.time * 5 + randomOffset)*floatStrength, Mathf.Sin(Time.time * 5 + 1.5f + randomOffset) * floatStrength);
+            floatY = (Vector2)startPos + new Vector2(Mathf.Sin(Time.time * 5 + randomOffset)*floatStrength, Mathf.Sin(Time.time * 5 + 1.5f + randomOffset) * floatStrength);
             transform.localPosition = floatY;
         }
 

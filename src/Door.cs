@@ -34,7 +34,7 @@ public class Door : ToggleObject {
             if (partially)
             {
                 openedAmount++;
-                float amount = (90 / (numberOfButtonsToOpen - 0)) * openedAmount;
+                float amount = (90f / (numberOfButtonsToOpen - 0)) * openedAmount;
                 doorRotationCoroutine = StartCoroutine(rotatePartially(amount));
             }
             else
@@ -106,7 +106,7 @@ public class Door : ToggleObject {
         door.DOPunchRotation(new Vector3(0, 0, 10), doorOpeningDuration, 4, 1f);
 
         //If very close to end, do a full punch
-        if(90 - door.localRotation.z < 5)
+        if(90 - rotateAmount < 5)
         {
             Singleton<GamePlayManager>.Instance.mainCamera.camShake.Shake(0.06f, 0.15f);
             particles.Emit(10);

@@ -21,6 +21,7 @@ public class FlashingBg : MonoBehaviour {
     {
         sprite.enabled = true;
         sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0);
+        sprite.DOKill();
         sprite.DOFade(amount, duration * 0.2f);
         if (flashCorr != null)
         {

@@ -447,7 +447,7 @@ public class Player : Singleton<Player>, IPausable
 		}
 		else
 		{
-			rb.AddForce((direction * intensity * num2 * mult + direction * intensity * 0.1f * (fallingSpeed - fallSpeed)) * jumpIntensityMultiplier * num * mult);
+			rb.AddForce((direction * intensity * num2 + direction * intensity * 0.1f * (fallingSpeed - fallSpeed)) * jumpIntensityMultiplier * num * mult);
 		}
 		hasShakenOnWallEntry = false;
 		numberOfTurns++;

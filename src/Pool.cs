@@ -117,14 +117,18 @@ public class Pool : MonoBehaviour
             if (UnityEngine.Random.Range(0f, UnityEngine.Mathf.Abs(spawnBalance)) > 0.6f) //non Deterministic
             {
                 res = instantiatedGos.Where(x => !x.gameObject.activeSelf && ((x.balance < 0f || x.flippable) && spawnDifficulty > x.spawnCurveValue && x.type == Section.sectionType.spawnable && progress >= x.progressRec)).ToList().GetRandom();
-                // Activated before flipping because Section.OnEnable resets the scale and the
-                // flipped flag, so a flip done while the copy is inactive would be undone when it
-                // is enabled.
-                res.gameObject.SetActive(true);
-                res.flip();
-                // A mirrored section adds its balance negated. A flippable section with balance
-                // 1.5, taken at spawnBalance 2, leaves 0.5.
-                sign = -1;
+                // A section whose balance is already negative is taken as it is.
+                if (res.balance >= 0f)
+                {
+                    // Activated before flipping because Section.OnEnable resets the scale and
+                    // the flipped flag, so a flip done while the copy is inactive would be undone
+                    // when it is enabled.
+                    res.gameObject.SetActive(true);
+                    res.flip();
+                    // A mirrored section adds its balance negated. A flippable section with balance
+                    // 1.5, taken at spawnBalance 2, leaves 0.5.
+                    sign = -1;
+                }
             }
             else
             {
@@ -169,7 +173,7 @@ public class Pool : MonoBehaviour
         catch
         {
             Debug.LogError("SPAWNED RANDOM INSTEAD OF " + goName + ". FIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIIX");
-            res = Instantiate(gosToSpawn.Where(x => !x.gameObject.activeSelf && (x.gameObject.name.Contains(goName))).First(), Vector3.zero, Quaternion.identity);
+            res = Instantiate(gosToSpawn.Where(x => (x.gameObject.name.Contains(goName))).First(), Vector3.zero, Quaternion.identity);
             res.transform.parent = gameObject.transform; // For organization in the Hierarchy Panel
             res.gameObject.SetActive(false);
             instantiatedGos.Add(res);
@@ -226,6 +230,7 @@ public class Pool : MonoBehaviour
             {
                 res.gameObject.SetActive(true);
                 res.flip();
+                sign = -1;
             }
         }
 

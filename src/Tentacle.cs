@@ -26,8 +26,8 @@ public class Tentacle : MonoBehaviour
 		if (reset)
 		{
 			anim.SetTrigger("Reset");
-			StartCoroutine(appearAfterSeconds(0.05f));
 			isActive = false;
+			StartCoroutine(appearAfterSeconds(0.05f));
 			reset = false;
 		}
 

@@ -63,7 +63,7 @@ public class TimeManager : Singleton<TimeManager>
 
     public void setTimeScale(float scale)
     {
-        if (scale <= 2 && scale >= 0)
+        if (scale <= 2 && scale > 0)
             goalTimeScale = scale;
 
         timeScaleChangeSpeed = 1.0f;

@@ -25,12 +25,14 @@ public class UIFloatingObject : MonoBehaviour
 	void Awake()
 	{
 		rect = GetComponent<RectTransform>();
+		startPos = rect.anchoredPosition;
 	}
 
 	void OnEnable()
 	{
 		// A random phase per enable keeps several floating elements from moving in step.
 		offset = Random.Range(0.01f, 3.0f);
+		rect.anchoredPosition = startPos;
 		isReady = false;
 		StartCoroutine(activationCountdown(floatDelay));
 	}

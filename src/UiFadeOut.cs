@@ -19,6 +19,7 @@ public class UiFadeOut : MonoBehaviour {
 	}
 
 	void OnEnable(){
+		text.color = originalColor;
 		if(c != null)
 			StopCoroutine (c);
 		c = StartCoroutine(exitCountdown(delay));

@@ -22,6 +22,6 @@ public class UiFitToContentVertical : MonoBehaviour {
 	}
 
 	private void setPosition(){
-		GetComponent<RectTransform>().anchoredPosition = new Vector2(GetComponent<RectTransform>().anchoredPosition.x, parent.sizeDelta.y + spacing) * positionModifier;
+		GetComponent<RectTransform>().anchoredPosition = new Vector2(GetComponent<RectTransform>().anchoredPosition.x, (parent.sizeDelta.y + spacing) * positionModifier);
 	}
 }

@@ -89,6 +89,7 @@ public class UiPanel : MonoBehaviour {
 
 	public void Exit()
 	{
+		StopAllCoroutines();
 		isReady = false;
 		panelParent.FadeOut();
 		if (exitableObjects.Length > 0) {

@@ -67,7 +67,7 @@ public class UiPanelExiter : MonoBehaviour {
 	public void ForceEnable() {
 		Debug.Log("Forcing enable of " + gameObject.name);
 		if (coroutine != null) {
-			StopCoroutine(coroutine);
+			StopAllCoroutines();
 		}
 		if (fadeObjects.Count > 0)
 		{

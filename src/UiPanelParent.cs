@@ -25,6 +25,7 @@ public class UiPanelParent : MonoBehaviour {
 	public float fadeInTime = 0.65f;
 
 	public void FadeIn() {
+		StopAllCoroutines();
 		fadingBackgroundParent.gameObject.SetActive(true);
 		int i = 0;
 		foreach (var fader in fadingBackgrounds) {

@@ -99,7 +99,7 @@ public class UiScrInGame : UiScreen {
 		
 		hearts = new List<UiIngameHeart>();
 		foreach (var item in healthMeter.transform.GetComponentsInChildren<UiIngameHeart>(true)) {
-			hearts.Add(item);
+			if (hearts.Count < hp) hearts.Add(item);
 		}
 
 	}

@@ -6,7 +6,7 @@ public class UiScrPause : UiScreen {
     public UiTextCountToValue textScoreValue;
     public UiTextCountToValue textCoinValue;
 
-    private void SecondOnEnable() {
+    protected override void SecondOnEnable() {
         textScoreValue.setValue(0);
         textCoinValue.setValue(0);
     }

@@ -56,6 +56,7 @@ public class UiScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
         if(scrollCooldownTimer > 0) {
             isScrolling = true;
             scrollCooldownTimer -= Time.deltaTime;
+            if (scrollCooldownTimer <= 0) isScrolling = false;
         }
         if (isScrolling || !isScrolling) {
             if (timeSinceScrolling < 1f + timeToScrollStart) { timeSinceScrolling += timeSinceScrolling * Time.deltaTime * 3f + timeEasingFactor * Time.deltaTime; }

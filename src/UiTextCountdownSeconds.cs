@@ -13,6 +13,7 @@ public class UiTextCountdownSeconds : MonoBehaviour {
     public int startValue = 3;
 
     Coroutine countDownCor;
+    public int timeLeft;
 
     // Use this for initialization
     void OnEnable () {
@@ -24,7 +25,7 @@ public class UiTextCountdownSeconds : MonoBehaviour {
     }
 
     public void ContinueCountdown() {
-        countDownCor = StartCoroutine(countDown(1));
+        countDownCor = StartCoroutine(countDown(timeLeft));
     }
 
     public void ResetCountdown() {
@@ -34,6 +35,7 @@ public class UiTextCountdownSeconds : MonoBehaviour {
     }
 
     IEnumerator countDown(int time) {
+        timeLeft = time;
         int t = 0;
         if (time > 0) {
             yield return new WaitForSeconds(1f);

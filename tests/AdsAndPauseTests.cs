@@ -88,6 +88,9 @@ public class AdsAndPauseTests : GameTest
         Assert.Contains("Ad in 3", Screen);
         Assert.Equal(0, Count("Ad: showing"));
         Run("wait 1");
+        Assert.Contains("Ad in 2", Screen);
+        Assert.Equal(0, Count("Ad: showing"));
+        Run("wait 2");
         Assert.Equal(1, Count("Ad: showing video"));
         Assert.Contains("[Restart]", Screen);
         Restart();

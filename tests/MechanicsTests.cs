@@ -103,6 +103,7 @@ public class MechanicsTests : GameTest
         Section ice = Engine.FindActive("IcePiece(Clone)").GetComponent<Section>(), goo = Engine.FindActive("GooPiece(Clone)").GetComponent<Section>();
         Assert.True(Until(() => player.transform.position.y < ice.transform.position.y - 0.8f, 3));
         float onIce = player.getVelocity().y;
+        Assert.Equal("IceWall", player.collisionDetector.updateController(Vector3.zero).leftTag);
         Assert.True(Until(() => player.transform.position.y < goo.transform.position.y - 1.1f, 3));
         float onGoo = player.getVelocity().y;
         Assert.True(onIce < -1.2f * player.fallSpeed);

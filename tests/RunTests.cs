@@ -25,7 +25,15 @@ public class RunTests : GameTest
         Assert.Contains("Highscore", first);
         Assert.Contains("[PlayLevel]", first);
 
-        Run("click NextLevel", "wait 1");
+        Run("click NextLevel", "wait 0.4");
+        RectTransform levels = Engine.FindActive("LevelContainer").GetComponent<RectTransform>();
+        Vector2 secondAt = levels.anchoredPosition;
+        UiScrollSnap snap = Engine.FindActive("LevelScroll").GetComponent<UiScrollSnap>();
+        snap.OnBeginDrag(null);
+        levels.anchoredPosition += new Vector2(-150, 0);
+        snap.OnEndDrag(null);
+        Run("wait 2");
+        Assert.Equal(secondAt.x, levels.anchoredPosition.x, 0);
         string second = Engine.ScreenText();
         Assert.Contains("Ice Halls", second);
         Assert.Contains("0/2", second);
@@ -75,6 +83,17 @@ public class RunTests : GameTest
         Assert.False(The<SpawnManager>().spawnPool.instantiatedGos.First().gameObject.activeSelf);
         Assert.True(The<SpawnManager>().score >= -y * 10 - 2);
         Assert.Equal(((int)The<SpawnManager>().score).ToString(), The<UIManager>().scrInGame.scoreText.text);
+
+        Pool pool = The<SpawnManager>().spawnPool;
+        pool.spawnSpecificGo("StartPiece", new Vector2(0, 50));
+        Assert.True(pool.spawnSpecificGo("StartPiece", new Vector2(0, 60)).gameObject.activeSelf);
+        Assert.Equal(2, pool.instantiatedGos.Count(s => s.name == "StartPiece(Clone)"));
+        for (int i = 0; i < 300; i++)
+        {
+            Section s = pool.spawnRandomGo(new Vector2(0, 100), 200, 100);
+            Assert.False(s.balance < 0 && s.transform.localScale.x < 0, "a section leaning left is mirrored");
+            s.gameObject.SetActive(false);
+        }
     }
 
     [Fact]
@@ -105,6 +124,23 @@ public class RunTests : GameTest
         Engine.Wait(1);
         Assert.Contains("(DoubleCoins powerup)", Engine.ScreenText());
         Assert.Contains("13s", Engine.ScreenText());
+        Engine.Wait(1);
+        CloseStory();
+        The<UIManager>().scrInGame.disableCombo(9);
+        Assert.Equal(1f, The<UIManager>().scrInGame.comboGrant.GetComponent<UnityEngine.UI.Text>().color.a);
+
+        Vector3 far = player.transform.position + new Vector3(0, 3);
+        collectables.spawnSpecificGO(far, Quaternion.identity, Vector2.one, 0, 0);
+        CollectableCurrency coin = collectables.instantiatedGos.Select(o => o.GetComponent<CollectableCurrency>()).First(c => c.gameObject.activeSelf && c.transform.position == far);
+        coin.floating = true;
+        Engine.Wait(1);
+        Assert.True((coin.transform.position - far).magnitude < coin.floatStrength * 1.5f);
+
+        player.killingEnemy(The<SpawnManager>().spawnPool.flyingEnemyPool.instantiatedGos[0].GetComponent<Enemy>(), true);
+        GameObject puff = Engine.FindActive("EnemyDeath(Clone)");
+        Engine.Wait(0.4f);
+        Assert.False(puff.activeSelf);
+        Assert.Equal("puff 3", puff.GetComponent<SpriteRenderer>().sprite.name);
 
         player.isImmune = false;
         The<SpawnManager>().spawnPool.flyingEnemyPool.spawnSpecificGO(player.transform.position, Quaternion.identity, Vector2.one, 0, 0);

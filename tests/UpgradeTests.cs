@@ -75,6 +75,17 @@ public class UpgradeTests : GameTest
         The<UIManager>().scrUnlocks.buySelected();
         Assert.Equal(100, Coins);
         Assert.False(Unlocks.isUnlocked(5));
+
+        The<MainManager>().addCurrency(1000);
+        The<MainManager>().CompletedLevelProgress(0);
+        Run("click UpgradeItem(Clone)#1", "click Buy", "click RewardClose", "click BackFromUpgrades", "wait 1");
+        Run(PlayFirstLevel);
+        Assert.Equal(2, Screen().Count(l => l == "(heart)"));
+        EndRun();
+        Run("click GameOverUpgrades", "wait 1", "click UpgradeItem(Clone)#1", "click Equip");
+        NextRunLeap();
+        Assert.Equal(1, Screen().Count(l => l == "(heart)"));
+        Assert.All(The<UIManager>().scrInGame.hearts, h => Assert.True(h != null));
     }
 
     /// <summary>Leaves the upgrades screen for the game over, restarts the level and leaps off the wall; returns the leap's speed.</summary>

@@ -192,6 +192,10 @@ namespace UnityEngine
         {
             foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.routine == routine) c.done = true;
         }
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true;
+        }
     }
 
     public class Transform : Component, IEnumerable
