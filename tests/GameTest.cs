@@ -2,6 +2,7 @@
 // with the console captured, and drives it with the start's commands or the handlers buttons call.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,10 @@ public abstract class GameTest : IDisposable
     }
 
     protected static T The<T>() where T : MonoBehaviour => Singleton<T>.Instance;
+
+    /// <summary>The component of the pool's active object that spawnSpecificGO placed at pos.</summary>
+    protected static T SpawnedAt<T>(spawnPoolForObjects pool, Vector3 pos) where T : Component =>
+        pool.instantiatedGos.Select(o => o.GetComponent<T>()).First(c => c.gameObject.activeSelf && c.transform.position == pos);
 
     /// <summary>Starts an endless run of the level as its play button does, past the level's first-run tutorial.</summary>
     protected static void StartRun(int level)

@@ -122,7 +122,7 @@ public class MechanicsTests : GameTest
         spawnPoolForObjects flyers = The<SpawnManager>().spawnPool.flyingEnemyPool;
         Vector3 below = player.transform.position - new Vector3(0, 0.4f);
         flyers.spawnSpecificGO(below, Quaternion.identity, Vector2.one, 0, 0);
-        Enemy near = flyers.instantiatedGos.Select(o => o.GetComponent<Enemy>()).First(e => e.gameObject.activeSelf && e.transform.position == below);
+        Enemy near = SpawnedAt<Enemy>(flyers, below);
         Engine.Tap(true);
         Assert.NotNull(Engine.FindActive("Bomb(Clone)"));
         Assert.True(Until(() => !near.gameObject.activeSelf, 3));
@@ -131,7 +131,7 @@ public class MechanicsTests : GameTest
         Run("wait 0.2");
         Vector3 aside = player.transform.position + new Vector3(player.transform.position.x < 0 ? 0.8f : -0.8f, 0);
         flyers.spawnSpecificGO(aside, Quaternion.identity, Vector2.one, 0, 0);
-        Enemy electrified = flyers.instantiatedGos.Select(o => o.GetComponent<Enemy>()).First(e => e.gameObject.activeSelf && e.transform.position == aside);
+        Enemy electrified = SpawnedAt<Enemy>(flyers, aside);
         Assert.True(Until(() => !electrified.gameObject.activeSelf, 1));
         Assert.True(player.flashBG.GetComponent<SpriteRenderer>().enabled);
         Assert.Contains("Trying to electrify enemy", log.ToString());

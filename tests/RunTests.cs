@@ -131,7 +131,7 @@ public class RunTests : GameTest
 
         Vector3 far = player.transform.position + new Vector3(0, 3);
         collectables.spawnSpecificGO(far, Quaternion.identity, Vector2.one, 0, 0);
-        CollectableCurrency coin = collectables.instantiatedGos.Select(o => o.GetComponent<CollectableCurrency>()).First(c => c.gameObject.activeSelf && c.transform.position == far);
+        CollectableCurrency coin = SpawnedAt<CollectableCurrency>(collectables, far);
         coin.floating = true;
         Engine.Wait(1);
         Assert.True((coin.transform.position - far).magnitude < coin.floatStrength * 1.5f);
