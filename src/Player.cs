@@ -100,13 +100,13 @@ public class Player : Singleton<Player>, IPausable
 	private float lastPosition;
 
 	public int currentLvl;
-	private float levelFuckingStupidNumber;
+	private float levelFallOffset;
 
 	private float latestDamageFromEnviromentTimer;
 
 	public UnityEngine.UI.GraphicRaycaster GR;
 
-	private bool isInvincible = false, isDoubleScore = false, isDoubleCoins = false, isAutoAttacking = false, isElctrifying = false;
+	private bool isInvincible = false, isDoubleScore = false, isDoubleCoins = false, isAutoAttacking = false, isElectrifying = false;
 
 	private float invincibleTimer, doubleScoreTimer, doubleCoinsTimer, autoAttackTimer, electrifyingTimer;
 
@@ -155,8 +155,7 @@ public class Player : Singleton<Player>, IPausable
 	{
 		paused = true;
 		playerAnimator.enabled = false;
-		ParticleSystem[] array = pausableParticles;
-		foreach (ParticleSystem particleSystem in array)
+		foreach (ParticleSystem particleSystem in pausableParticles)
 		{
 			particleSystem.Pause();
 		}
@@ -167,8 +166,7 @@ public class Player : Singleton<Player>, IPausable
 	{
 		paused = false;
 		playerAnimator.enabled = true;
-		ParticleSystem[] array = pausableParticles;
-		foreach (ParticleSystem particleSystem in array)
+		foreach (ParticleSystem particleSystem in pausableParticles)
 		{
 			particleSystem.Play();
 		}
@@ -265,29 +263,29 @@ public class Player : Singleton<Player>, IPausable
 				isGrounded = raycastHits.bottom;
 				isSliding = (raycastHits.left || raycastHits.right) && Mathf.Abs(rb.velocity.y) >= 0.1f && !isGrounded;
 				isFalling = !raycastHits.left && !raycastHits.right && Mathf.Abs(rb.velocity.y) >= 0.1f && !isGrounded;
-				bool flag = raycastHits.leftTag == "IceWall" || raycastHits.rightTag == "IceWall";
-				bool flag2 = raycastHits.leftTag == "GooWall" || raycastHits.rightTag == "GooWall";
+				bool onIceWall = raycastHits.leftTag == "IceWall" || raycastHits.rightTag == "IceWall";
+				bool onGooWall = raycastHits.leftTag == "GooWall" || raycastHits.rightTag == "GooWall";
 				if (fallingSpeed < fallSpeed)
 				{
 					fallingSpeed += Time.deltaTime * 3f;
 				}
 				else
 				{
-					float num = Mathf.Abs(base.transform.position.y);
-					levelFuckingStupidNumber = Mathf.Pow(currentLvl, 1.2f) * 10f;
-					fallingSpeed = fallSpeed + 3f / (3f + Mathf.Exp(-0.015f * (num - (200f - levelFuckingStupidNumber)))) * (maxFallSpeed - fallSpeed);
+					float depth = Mathf.Abs(base.transform.position.y);
+					levelFallOffset = Mathf.Pow(currentLvl, 1.2f) * 10f;
+					fallingSpeed = fallSpeed + 3f / (3f + Mathf.Exp(-0.015f * (depth - (200f - levelFallOffset)))) * (maxFallSpeed - fallSpeed);
 				}
 				if (fallingSpeed > maxFallSpeed)
 				{
 					fallingSpeed = maxFallSpeed;
 				}
 				float x = ((isGrounded && !isAttacking) ? 0f : rb.velocity.x);
-				float y = ((!isGrounded && !flag && !flag2) ? Mathf.MoveTowards(rb.velocity.y, -1f * fallingSpeed, 30f * Time.deltaTime) : 0f);
-				if (flag)
+				float y = ((!isGrounded && !onIceWall && !onGooWall) ? Mathf.MoveTowards(rb.velocity.y, -1f * fallingSpeed, 30f * Time.deltaTime) : 0f);
+				if (onIceWall)
 				{
 					y = Mathf.MoveTowards(rb.velocity.y, -1f * fallingSpeed * 2f, 12f * Time.deltaTime);
 				}
-				else if (flag2)
+				else if (onGooWall)
 				{
 					y = Mathf.MoveTowards(rb.velocity.y, -1f * fallingSpeed * 0.5f, 3f * Time.deltaTime);
 				}
@@ -355,23 +353,23 @@ public class Player : Singleton<Player>, IPausable
 	private void grantCombo()
 	{
 		Debug.Log("GOT COMBO OF: " + combo);
-		int num = extraCombo + combo;
-		int num2 = 0;
-		if (num > 2)
+		int totalCombo = extraCombo + combo;
+		int comboScore = 0;
+		if (totalCombo > 2)
 		{
-			num2 = Singleton<SpawnManager>.Instance.addComboScore(num, killedEnemies.GetRange(killedEnemies.Count - combo, combo));
-			totalComboThisRound += num2;
+			comboScore = Singleton<SpawnManager>.Instance.addComboScore(totalCombo, killedEnemies.GetRange(killedEnemies.Count - combo, combo));
+			totalComboThisRound += comboScore;
 		}
-		if (num > highestCombo)
+		if (totalCombo > highestCombo)
 		{
-			highestCombo = num;
+			highestCombo = totalCombo;
 		}
-		if (upgradeRestoreHeart && num >= 12)
+		if (upgradeRestoreHeart && totalCombo >= 12)
 		{
 			addHealth(1);
 		}
 		combo = 0;
-		Singleton<UIManager>.Instance.scrInGame.disableCombo(num2);
+		Singleton<UIManager>.Instance.scrInGame.disableCombo(comboScore);
 	}
 
 	private void resetComboTimer()
@@ -407,12 +405,12 @@ public class Player : Singleton<Player>, IPausable
 	public void Attack(float mult)
 	{
 		performAttack = false;
-		float num = 1f;
+		float groundedFactor = 1f;
 		if (isGrounded)
 		{
 			rb.velocity = new Vector2(0f, 0f);
 			rb.AddForce(new Vector2(0f, 200f));
-			num = 0.5f;
+			groundedFactor = 0.5f;
 		}
 		else
 		{
@@ -435,19 +433,19 @@ public class Player : Singleton<Player>, IPausable
 			Turn = 0;
 			setDirection(1);
 		}
-		float num2 = 1f;
+		float positionFactor = 1f;
 		if (numberOfTurns != 0)
 		{
-			num2 = (0.3f + Mathf.Abs(base.transform.position.x) * 3f) / 1.2f;
+			positionFactor = (0.3f + Mathf.Abs(base.transform.position.x) * 3f) / 1.2f;
 		}
-		num2 = 1f;
+		positionFactor = 1f;
 		if (fallingSpeed < fallSpeed)
 		{
-			rb.AddForce(direction * intensity * num2 * jumpIntensityMultiplier * num * mult);
+			rb.AddForce(direction * intensity * positionFactor * jumpIntensityMultiplier * groundedFactor * mult);
 		}
 		else
 		{
-			rb.AddForce((direction * intensity * num2 + direction * intensity * 0.1f * (fallingSpeed - fallSpeed)) * jumpIntensityMultiplier * num * mult);
+			rb.AddForce((direction * intensity * positionFactor + direction * intensity * 0.1f * (fallingSpeed - fallSpeed)) * jumpIntensityMultiplier * groundedFactor * mult);
 		}
 		hasShakenOnWallEntry = false;
 		numberOfTurns++;
@@ -481,7 +479,7 @@ public class Player : Singleton<Player>, IPausable
 		{
 			currentLvl = Singleton<SpawnManager>.Instance.currentLevel.id;
 		}
-		levelFuckingStupidNumber = Mathf.Pow(currentLvl, 1.2f) * 10f;
+		levelFallOffset = Mathf.Pow(currentLvl, 1.2f) * 10f;
 		Singleton<UIManager>.Instance.scrInGame.setMaxHealth(health);
 		Singleton<UIManager>.Instance.scrInGame.setHealth(health);
 	}
@@ -554,7 +552,7 @@ public class Player : Singleton<Player>, IPausable
 			deathBG.color = Color.black;
 			wallEnterSmoke.Emit(4);
 			disablePowerupEffects();
-			StartCoroutine(RespawnTimer(0.2f));
+			StartCoroutine(fadeOutDeathBg(0.2f));
 			Singleton<GamePlayManager>.Instance.GameOver((int)((base.transform.position.y - startPosition.y) * -10f), currencyThisRound, killedEnemies, highestCombo, (int)totalComboThisRound);
 			Singleton<AudioManager>.Instance.StopSound(AudioManager.SoundType.Fall);
 		}
@@ -575,9 +573,9 @@ public class Player : Singleton<Player>, IPausable
 		Singleton<AudioManager>.Instance.PlaySound(AudioManager.SoundType.Bomb);
 	}
 
-	private IEnumerator RespawnTimer(float timer)
+	private IEnumerator fadeOutDeathBg(float delay)
 	{
-		yield return new WaitForSeconds(timer);
+		yield return new WaitForSeconds(delay);
 		deathBG.DOColor(Color.clear, 1f);
 	}
 
@@ -658,14 +656,14 @@ public class Player : Singleton<Player>, IPausable
 			}
 			if (col.tag == "Coin")
 			{
-				CollectableCurrency component = col.gameObject.GetComponent<CollectableCurrency>();
-				if (!component.hasBeenPickedUp)
+				CollectableCurrency coin = col.gameObject.GetComponent<CollectableCurrency>();
+				if (!coin.hasBeenPickedUp)
 				{
-					component.onPickup();
-					int num = 1;
-					num *= (isDoubleCoins ? 2 : 1);
-					num *= (upgradeDoubleCoins ? 2 : 1);
-					addCurrency(component.value * num);
+					coin.onPickup();
+					int coinMultiplier = 1;
+					coinMultiplier *= (isDoubleCoins ? 2 : 1);
+					coinMultiplier *= (upgradeDoubleCoins ? 2 : 1);
+					addCurrency(coin.value * coinMultiplier);
 				}
 				return;
 			}
@@ -687,8 +685,7 @@ public class Player : Singleton<Player>, IPausable
 			{
 				if (!isImmune && !isAttacking && !isAutoAttacking)
 				{
-					Enemy componentInParent = col.GetComponentInParent<Enemy>();
-					componentInParent.Attack();
+					col.GetComponentInParent<Enemy>().Attack();
 					removeHealth(1);
 				}
 				return;
@@ -718,10 +715,9 @@ public class Player : Singleton<Player>, IPausable
 
 	public void killingEnemy(Enemy enm, bool fromAttack)
 	{
-		bool flag = false;
-		float num = 1f;
-		flag = ((!fromAttack) ? enm.attacked(damage / 2) : enm.attacked(damage));
-		if (flag)
+		float slowTimeScale = 1f;
+		bool killed = ((!fromAttack) ? enm.attacked(damage / 2) : enm.attacked(damage));
+		if (killed)
 		{
 			Singleton<SpawnManager>.Instance.addKill(enm.killValueLevel);
 			if (isDoubleScore)
@@ -729,8 +725,7 @@ public class Player : Singleton<Player>, IPausable
 				totalComboThisRound += Singleton<SpawnManager>.Instance.getScoreFromEnemyValueLevel(enm.killValueLevel);
 				Singleton<SpawnManager>.Instance.addBonusKillScore(enm.killValueLevel);
 			}
-			GameObject gameObject = enm.death();
-			UnityEngine.Object.Destroy(gameObject, 0.5f);
+			UnityEngine.Object.Destroy(enm.death(), 0.5f);
 			combo++;
 			resetComboTimer();
 			killedEnemies.Add(enm);
@@ -738,14 +733,14 @@ public class Player : Singleton<Player>, IPausable
 			{
 				if (combo < 7)
 				{
-					num = 0.9f - (float)combo * 0.1f;
+					slowTimeScale = 0.9f - combo * 0.1f;
 				}
 				else
 				{
-					num = 0.3f;
+					slowTimeScale = 0.3f;
 				}
-				num = 0.15f;
-				Singleton<TimeManager>.Instance.setTimeScale(num, unscaled: true, 0.1f, 3f);
+				slowTimeScale = 0.15f;
+				Singleton<TimeManager>.Instance.setTimeScale(slowTimeScale, unscaled: true, 0.1f, 3f);
 			}
 		}
 		camShake.Shake(0.04f, 0.12f);
@@ -762,7 +757,7 @@ public class Player : Singleton<Player>, IPausable
 
 	public void lightningAttackTriggered(Enemy enm)
     {
-    	if (isElctrifying && !enm.hasBeenAttacked)
+    	if (isElectrifying && !enm.hasBeenAttacked)
         {
 	        killingEnemy(enm, true);
 	        float flashTimer = 0.15f;
@@ -824,9 +819,9 @@ public class Player : Singleton<Player>, IPausable
 	
 	public float playerScoreMultiplier()
 	{
-		float num = 1;
-		num *= (isDoubleScore ? 2 : 1);
-		return num;
+		float multiplier = 1;
+		multiplier *= (isDoubleScore ? 2 : 1);
+		return multiplier;
 	}
 
 	private void activatePowerup(Collider2D col)
@@ -841,7 +836,7 @@ public class Player : Singleton<Player>, IPausable
         }
 		Powerup powerup = col.gameObject.GetComponent<Powerup>();
 		Debug.Log("Picked up powerup of type: " + powerup.type);
-		float num = 0f;
+		float duration = 0f;
 		switch (powerup.type)
         {
         	case Powerup.powerUpType.heart:
@@ -849,30 +844,30 @@ public class Player : Singleton<Player>, IPausable
         		break;
         	case Powerup.powerUpType.invincible:
         		invincibleTimer = 8f;
-        		num = invincibleTimer;
+        		duration = invincibleTimer;
         		break;
         	case Powerup.powerUpType.doubleCoins:
         		doubleCoinsTimer = 14f;
-        		num = doubleCoinsTimer;
+        		duration = doubleCoinsTimer;
         		break;
         	case Powerup.powerUpType.doubleScore:
         		doubleScoreTimer = 7f;
-        		num = doubleScoreTimer;
+        		duration = doubleScoreTimer;
         		break;
         	case Powerup.powerUpType.autoAttack:
         		autoAttackTimer = 8f;
-        		num = autoAttackTimer;
+        		duration = autoAttackTimer;
         		break;
         	case Powerup.powerUpType.electrifying:
         		electrifyingTimer = 10f;
-        		num = electrifyingTimer;
+        		duration = electrifyingTimer;
         		break;
         }
 		powerup.onPickup();
         playerAnimator.SetTrigger("Attack");
 		Singleton<AudioManager>.Instance.PlaySound(AudioManager.SoundType.Powerup);
 		Singleton<TimeManager>.Instance.setTimeScale(0.1f, 12f, 0.3f, 0.8f);
-		Singleton<UIManager>.Instance.scrInGame.setPowerup(powerup.type, (int) num);
+		Singleton<UIManager>.Instance.scrInGame.setPowerup(powerup.type, (int) duration);
 	}
 
 	private void setPowerupCooldowns()
@@ -881,7 +876,7 @@ public class Player : Singleton<Player>, IPausable
     	setPowerupValues(ref doubleScoreTimer, ref isDoubleScore);
     	setPowerupValues(ref doubleCoinsTimer, ref isDoubleCoins);
     	setPowerupValues(ref autoAttackTimer, ref isAutoAttacking);
-    	setPowerupValues(ref electrifyingTimer, ref isElctrifying);
+    	setPowerupValues(ref electrifyingTimer, ref isElectrifying);
     }
 
 	private void setPowerupEffects()
@@ -904,7 +899,7 @@ public class Player : Singleton<Player>, IPausable
 	    }
 	    if (powerupObjectElectrifying != null)
 	    {
-	        powerupObjectElectrifying.SetActive(isElctrifying);
+	        powerupObjectElectrifying.SetActive(isElectrifying);
 	    }
 	}
 
@@ -955,7 +950,7 @@ public class Player : Singleton<Player>, IPausable
 		isDoubleScore = false;
 		isDoubleCoins = false;
 		isAutoAttacking = false;
-		isElctrifying = false;
+		isElectrifying = false;
 	}
 
 	private int extraHealth, extraCombo;
@@ -963,25 +958,25 @@ public class Player : Singleton<Player>, IPausable
 	private void updateStatsBasedOnUnlocks()
     {
     	extraHealth = 0;
-    	bool[] tempBool = Singleton<UnlockManager>.Instance.usedUnlocks;
-    	extraHealth += tempBool[0] ? 1 : 0;
-        extraHealth += tempBool[1] ? 1 : 0;
-        extraHealth += tempBool[2] ? 1 : 0;
+    	bool[] usedUnlocks = Singleton<UnlockManager>.Instance.usedUnlocks;
+    	extraHealth += usedUnlocks[0] ? 1 : 0;
+        extraHealth += usedUnlocks[1] ? 1 : 0;
+        extraHealth += usedUnlocks[2] ? 1 : 0;
 
         jumpIntensityMultiplier = 1f;
-        jumpIntensityMultiplier += tempBool[3] ? 0.2f : 0f;
+        jumpIntensityMultiplier += usedUnlocks[3] ? 0.2f : 0f;
 
         extraCombo = 0;
-        extraCombo += tempBool[7] ? 1 : 0;
+        extraCombo += usedUnlocks[7] ? 1 : 0;
 
         upgradeTimeSlowDown = false;
-        upgradeTimeSlowDown = tempBool[6];
+        upgradeTimeSlowDown = usedUnlocks[6];
 
         upgradeRestoreHeart = false;
-        upgradeRestoreHeart = tempBool[4];
+        upgradeRestoreHeart = usedUnlocks[4];
 
         upgradeBombs = false;
-        upgradeBombs = tempBool[5];
+        upgradeBombs = usedUnlocks[5];
     }
 
     private float jumpIntensityMultiplier = 1f;
