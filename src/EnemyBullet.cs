@@ -81,7 +81,7 @@ public class EnemyBullet : MonoBehaviour, IPausable
 
         if(!paused)
         {
-            if (player.transform.position.y - transform.position.y > -followDistance * 1
+            if (player.transform.position.y - transform.position.y > -followDistance
                 && player.state == Player.playerState.Alive && following && !hasStoppedFollowing)
             {
                 aliveTimer += Time.deltaTime;

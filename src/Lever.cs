@@ -19,7 +19,7 @@ public class Lever : MonoBehaviour
         sprite.sprite = leverUp;
         hasBeenTriggered = false;
         if(effects != null)
-            effects.gameObject.SetActive(false);
+            effects.SetActive(false);
     }
 
     void OnTriggerEnter2D(Collider2D col)
@@ -45,7 +45,7 @@ public class Lever : MonoBehaviour
         sprite.sprite = leverDown;
         hasBeenTriggered = true;
         if (effects != null)
-            effects.gameObject.SetActive(true);
+            effects.SetActive(true);
         Singleton<AudioManager>.Instance.PlaySound(12);
     }
 }

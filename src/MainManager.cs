@@ -104,15 +104,15 @@ public class MainManager : Singleton <MainManager> {
 
     public int getCollectedUnlockItemsProgress()
     {
-        int tempInt = 0;
+        int collectedCount = 0;
 
         foreach (bool progressItem in progressLevelUnlocks)
         {
             if (progressItem)
-                tempInt++;
+                collectedCount++;
         }
 
-        return tempInt;
+        return collectedCount;
     }
 
     public bool isCollectableUnlockTaken(int id)
@@ -161,7 +161,7 @@ public class MainManager : Singleton <MainManager> {
     public void addCurrency(int c){
         if (c > 0) 
         {
-            setCurrency(c);
+            changeCurrency(c);
         }
     }
 
@@ -169,7 +169,7 @@ public class MainManager : Singleton <MainManager> {
     public void addCurrencyAsReward(int c){
         if (c > 0) 
         {
-            setCurrency(c);
+            changeCurrency(c);
         }
 
         
@@ -178,14 +178,14 @@ public class MainManager : Singleton <MainManager> {
     public bool removeCurrency(int c){
         if (c > 0 && Currency >= c) 
         {
-            setCurrency(-c);
+            changeCurrency(-c);
             return true;
         }
         else
             return false;
     }
 
-    private void setCurrency(int c){
+    private void changeCurrency(int c){
         Currency += c;
         saveCurrency(Currency);
         UIManager.Instance.updateCointOverlay();
@@ -314,8 +314,8 @@ public class MainManager : Singleton <MainManager> {
 
         float score = Distance + totalCombo;
 
-        foreach (Enemy info in killedEnemies)
-            score += SpawnManager.Instance.getScoreFromEnemyValueLevel(info.killValueLevel);
+        foreach (Enemy enemy in killedEnemies)
+            score += SpawnManager.Instance.getScoreFromEnemyValueLevel(enemy.killValueLevel);
         
         Debug.Log("Score submitted with total score of: " + score + ". Of that, this is totalCombo: " + totalCombo);
         
@@ -376,13 +376,13 @@ public class MainManager : Singleton <MainManager> {
     private bool authenticateHighscore(List<Enemy> killedEnemies, int Score, int Distance, int totalCombo){
         float score = Distance + totalCombo;
 
-        foreach (Enemy info in killedEnemies)
-            score += SpawnManager.Instance.getScoreFromEnemyValueLevel(info.killValueLevel);
+        foreach (Enemy enemy in killedEnemies)
+            score += SpawnManager.Instance.getScoreFromEnemyValueLevel(enemy.killValueLevel);
 
 
-        float diff = Mathf.Abs(Score/score);
+        float ratio = Mathf.Abs(Score/score);
 
-        if((diff < 1.1f && diff > 0.9f) || Mathf.Abs(Score - score) < 10){
+        if((ratio < 1.1f && ratio > 0.9f) || Mathf.Abs(Score - score) < 10){
             return true;
         }else{
             return false;
@@ -712,7 +712,7 @@ public class MainManager : Singleton <MainManager> {
         if(PlayerPrefs.HasKey(key) && PlayerPrefs.HasKey(key + "md5")){
             int tempVal = PlayerPrefs.GetInt(key);
             if(hashValue(tempVal, key) == PlayerPrefs.GetString(key + "md5")){
-                reference = (tempVal == 0) ? false : true;
+                reference = tempVal != 0;
             }else{
                 reference = false;
             }
@@ -783,7 +783,7 @@ public class MainManager : Singleton <MainManager> {
     public void resetAllSavedData(){
         saveHighscores(new int[highscores.Length]);
         saveCurrency(0);
-        saveProgress(new int[unlockedLevels.Length], new bool[10], new bool[4], 0);
+        saveProgress(new int[unlockedLevels.Length], new bool[progressLevelUnlocks.Length], new bool[hasPlayedLevelTutorial.Length], 0);
         saveUpgrades(new int[unlockedUpgrades.Length], new bool[equippedUpgrades.Length]);
 
         completeCurrentChallenge();

@@ -67,7 +67,6 @@ public class Parallax : MonoBehaviour
          // one unit left.
          float diff = (previousCamPos - camPos) * parallaxSpeed;
          float x = transform.position.x + diff;
-         Vector3 moveDir = new Vector3(x, transform.position.y, transform.position.z);
 
          transform.position =  new Vector2(x,transform.position.y);
 
@@ -75,11 +74,11 @@ public class Parallax : MonoBehaviour
          // layer at 1.5 is 0.5 past the left margin of 2 and moves to 9.5, which looks the same
          // because the tiles repeat.
          if(transform.position.x < leftMargin){
-             float i =  leftMargin - transform.position.x;
-            transform.position = new Vector3(camPos - i, transform.position.y);
+             float overshoot =  leftMargin - transform.position.x;
+            transform.position = new Vector3(camPos - overshoot, transform.position.y);
          }else if(transform.position.x > rightMargin){
-            float i = transform.position.x - rightMargin;
-             transform.position = new Vector3(camPos  + i, transform.position.y);
+            float overshoot = transform.position.x - rightMargin;
+             transform.position = new Vector3(camPos  + overshoot, transform.position.y);
          }
 
          // The camera position is stored after the move, so the next frame only applies that

@@ -75,8 +75,7 @@ public class RewardPanel : UiPanel
 
         levelItem.setRewardItem(l.lvlSprite,l.highlightColor);
         Title.text = "New Level";
-        string info = "You unlocked a new level: " + l.Name ;
-        Info.text = info;
+        Info.text = "You unlocked a new level: " + l.Name ;
         Singleton<AudioManager>.Instance.PlayUiSound(2);
     }
 }

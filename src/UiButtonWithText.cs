@@ -25,7 +25,6 @@ public class UiButtonWithText : MonoBehaviour {
 	public void setInteractable(bool x){
 		thisBtn.interactable = x;
 		if(isInteractableGraphic != null && notInteractableGraphic != null && thisGraphic != null){
-			Color someColor = buttonText.color;
 			if(x){
 				thisGraphic.sprite = isInteractableGraphic;
 				if(notInteractableText != null){

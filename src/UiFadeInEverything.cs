@@ -5,31 +5,31 @@ using DG.Tweening;
 
 public class UiFadeInEverything : MonoBehaviour{
 
-	private CanvasGroup canvas;
+	private CanvasGroup canvasGroup;
 
 	public float delay;
 	public float fadeInDuration;
 	public float fadeOutDuration;
 	
 	void Awake () {
-		canvas = gameObject.AddComponent(typeof(CanvasGroup)) as CanvasGroup;
+		canvasGroup = gameObject.AddComponent<CanvasGroup>();
 	}
 
 	void OnEnable(){
-		canvas.alpha = 0;
+		canvasGroup.alpha = 0;
 		StartCoroutine(enterCountdown(delay));
 	}
 
 	public void fadeIn(){
-		canvas.DOFade(1, fadeInDuration);
+		canvasGroup.DOFade(1, fadeInDuration);
 	}
 	
 	public void fadeOut(){
-		canvas.DOFade(0f, fadeOutDuration);
+		canvasGroup.DOFade(0f, fadeOutDuration);
 	}
 
 	public void fadeOut(float duration){
-		canvas.DOFade(0f, duration);
+		canvasGroup.DOFade(0f, duration);
 	}
 
 	IEnumerator enterCountdown(float time){

@@ -5,30 +5,30 @@ using DG.Tweening;
 
 public class UiFadeOutEverything : MonoBehaviour{
 
-	private CanvasGroup canvas;
+	private CanvasGroup canvasGroup;
 
 	public float delay;
 	public float fadeOutDuration;
 
 	void Awake () {
-		canvas = gameObject.AddComponent(typeof(CanvasGroup)) as CanvasGroup;
+		canvasGroup = gameObject.AddComponent<CanvasGroup>();
 	}
 
 	void OnEnable(){
-		canvas.DOKill ();
-		canvas.alpha = 1;
+		canvasGroup.DOKill ();
+		canvasGroup.alpha = 1;
 	}
 
 	public void fadeOut(float duration){
-		canvas.DOFade(0f, duration);
+		canvasGroup.DOFade(0f, duration);
 	}
 
 	public void fadeOutWithDelay(float newDuration, float newDelay){
 		fadeOutDuration = newDuration;
-		StartCoroutine(enterCountdown(newDelay));
+		StartCoroutine(exitCountdown(newDelay));
 	}
 
-	IEnumerator enterCountdown(float time){
+	IEnumerator exitCountdown(float time){
 		yield return new WaitForSeconds(time);
 		fadeOut(fadeOutDuration);
 	}

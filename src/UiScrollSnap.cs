@@ -61,7 +61,7 @@ public class UiScrollSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
         if (isScrolling || !isScrolling) {
             if (timeSinceScrolling < 1f + timeToScrollStart) { timeSinceScrolling += timeSinceScrolling * Time.deltaTime * 3f + timeEasingFactor * Time.deltaTime; }
 
-            //get modulo of current pos with screen width -> if >width/2 then remove modina and screenwidth (to overshoot) else remove modina only
+            //get modulo of current pos with screen width -> if >width/2 then remove the remainder and screenwidth (to overshoot) else remove the remainder only
             if (Mathf.Abs(scrollContent.anchoredPosition.x % screenWidth) > screenWidth / 2) { snappedItem = scrollContent.anchoredPosition.x - (screenWidth + scrollContent.anchoredPosition.x % screenWidth); } else { snappedItem = scrollContent.anchoredPosition.x - (scrollContent.anchoredPosition.x % screenWidth); }
 
             if (timeSinceScrolling > timeToScrollStart && !isScrolling) {

@@ -10,16 +10,16 @@ public class UiStorePanel : MonoBehaviour {
     List<UiConsumableIAPItem> items = new List<UiConsumableIAPItem>();
 
     private void OnEnable() {
-        bool isInitied = Singleton<IAPManager>.Instance.IsInitialized();
+        bool isInitialized = Singleton<IAPManager>.Instance.IsInitialized();
 
-        if (isInitied && items.Count == 0) {
+        if (isInitialized && items.Count == 0) {
             foreach (PurchasableObject o in Singleton<IAPManager>.Instance.consumables) {
-                UiConsumableIAPItem uiO = Instantiate(itemPrefab, itemContainer);
+                UiConsumableIAPItem item = Instantiate(itemPrefab, itemContainer);
 
-                uiO.Initialize((int)o.currencyAmount, Singleton<IAPManager>.Instance.getLocalizedPrize(o.purchasingID), "Unlock more upgrades!", o.purchasingID);
-                items.Add(uiO);
+                item.Initialize(o.currencyAmount, Singleton<IAPManager>.Instance.getLocalizedPrize(o.purchasingID), "Unlock more upgrades!", o.purchasingID);
+                items.Add(item);
             }
-        } else if(!isInitied) {
+        } else if(!isInitialized) {
             Singleton<UIManager>.Instance.activateInfoPanel("Store error", "In App Purchaser not initialized");
         }
     }

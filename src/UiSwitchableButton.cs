@@ -5,21 +5,21 @@ public class UiSwitchableButton : MonoBehaviour {
     public GameObject trueState;
     public GameObject falseState;
 
-    private bool isState = true;
+    private bool currentState = true;
 
 
     // Use this for initialization
     void OnEnable () {
-        setState(isState);
+        setState(currentState);
 	}
 
     public void setState(bool b) {
-        if (b == isState) { return; }
+        if (b == currentState) { return; }
         Debug.Log("Setting switchable Button to: " + b);
 
         trueState.SetActive(b);
         falseState.SetActive(!b);
 
-        isState = b;
+        currentState = b;
     }
 }
