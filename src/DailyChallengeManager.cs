@@ -78,7 +78,7 @@ public class DailyChallengeManager : Singleton<DailyChallengeManager>
 
     public bool canRequestNewChallenge()
     {
-        DateTime now = DateTime.Now;;
+        DateTime now = DateTime.Now;
         LastTimeChallenged = Singleton<MainManager>.Instance.getLastChallengeDate();
 
         TimeSpan dif = now.Subtract(LastTimeChallenged).Duration();
@@ -109,10 +109,10 @@ public class DailyChallengeManager : Singleton<DailyChallengeManager>
         Singleton<MainManager>.Instance.setTimeForChallenge(DateTime.Now);
         try
         {
-            UiDailyChallengeButton obj = GameObject.FindObjectOfType<UiDailyChallengeButton>();
-            if(obj != null)
+            UiDailyChallengeButton challengeButton = GameObject.FindObjectOfType<UiDailyChallengeButton>();
+            if(challengeButton != null)
             {
-                obj.setChallengeProgress();
+                challengeButton.setChallengeProgress();
             }
         }
         catch
@@ -126,31 +126,31 @@ public class DailyChallengeManager : Singleton<DailyChallengeManager>
     {
         currentValue = 0;
 
-        int reward = 1000;
+        int completionTarget = 1000;
         ChallengeType t = ChallengeType.getScore;
         if (type == 1)
         {
             t = ChallengeType.getScore;
-            reward = val * 500;
+            completionTarget = val * 500;
         }
         else if (type == 2)
         {
             t = ChallengeType.getEnemyKills;
-            reward = val * 5;
+            completionTarget = val * 5;
         }
         else
         {
             t = ChallengeType.getCombo;
-            reward = val * 2;
+            completionTarget = val * 2;
             isSingle = true;
         }
 
         if (!isSingle)
         {
-            reward *= 5;
+            completionTarget *= 5;
         }
 
-        currentChallenge = new DailyChallenge(t, reward ,isSingle, val * 25);
+        currentChallenge = new DailyChallenge(t, completionTarget ,isSingle, val * 25);
         currentValue = completion;
         Singleton<MainManager>.Instance.saveCurrentChallenge(val, type, completion, isSingle);
     }

@@ -57,7 +57,7 @@ public class GamePlayManager : Singleton<GamePlayManager> {
 		if (isLoadingOverworld) {
 			loadingForTime += Time.deltaTime;
 			if (loadingForTime > storyTransitionFadeInDuration && !hasLoadedData) {
-				loadingOverworld ();
+				loadOverworld ();
 			} else if (loadingForTime > storyTransitionFadeInDuration + 2) {
 				finishedLoadingOverworld ();
 			}
@@ -85,7 +85,7 @@ public class GamePlayManager : Singleton<GamePlayManager> {
 	//Player dies
     public void GameOver(int Distance, int AcquiredCurrency, List<Enemy> killedEnemies, int highestCombo, int totalCombo)
 	{
-        int DailyChallengeVictory = 0;
+        int dailyChallengeReward = 0;
         bool firstGame = false;
         //its the first game, don't show ad, don't show score, don't show review
         if(mainManager.totalDistance < 1 && !unlockManager.isUnlocked(0))
@@ -98,7 +98,7 @@ public class GamePlayManager : Singleton<GamePlayManager> {
         
         bool tryingToEscape = mainManager.GameOverData((int)spawnManager.score, Distance, AcquiredCurrency, killedEnemies, highestCombo, spawnManager.currentLevel.id, totalCombo);
 
-        DailyChallengeVictory = dailyChallengeManager.submitToChallenge((int)spawnManager.score, killedEnemies.Count, highestCombo);
+        dailyChallengeReward = dailyChallengeManager.submitToChallenge((int)spawnManager.score, killedEnemies.Count, highestCombo);
 
         //submit to ad if not escaping or already won a price
         bool hasShownAd = false;
@@ -113,7 +113,7 @@ public class GamePlayManager : Singleton<GamePlayManager> {
             NPBinding.Utility.RateMyApp.AskForReview();
         }
 
-        Singleton<UIManager>.Instance.displayGameOverInfo((int)Singleton<SpawnManager>.Instance.score, AcquiredCurrency, DailyChallengeVictory, hasShownAd , firstGame);
+        Singleton<UIManager>.Instance.displayGameOverInfo((int)Singleton<SpawnManager>.Instance.score, AcquiredCurrency, dailyChallengeReward, hasShownAd , firstGame);
 
         Singleton<HighscoreManager>.Instance.submitHighscoreResults();
     }
@@ -138,7 +138,7 @@ public class GamePlayManager : Singleton<GamePlayManager> {
         player.state = Player.playerState.NoControll;
         overworldManager.exitOverworld();
         pauseManager.Resume();
-        Singleton<AudioManager>.Instance.PlayMusic(0);
+        Singleton<AudioManager>.Instance.PlayMusic((int)AudioManager.musics.mainTheme);
         Singleton<AudioManager>.Instance.PlaySoundUntilStop(11, 0.07f, 2.5f);
         Singleton<AudioManager>.Instance.StopSound(15);
 	}
@@ -237,7 +237,7 @@ public class GamePlayManager : Singleton<GamePlayManager> {
         isLoadingOverworld = true; hasLoadedData = false; loadingForTime = 0;
     }
 
-    private void loadingOverworld(){
+    private void loadOverworld(){
         GameState = state.overWorld;
 
         if (storyTransitionFadeOutDuration > 6)

@@ -48,7 +48,7 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
         return storeController != null && storeExtensions != null;
     }
 
-    public string getLocalizedPrize(string id)
+    public string getLocalizedPrice(string id)
     {
         return storeController.products.WithID(id).metadata.localizedPriceString;
     }

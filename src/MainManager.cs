@@ -188,7 +188,7 @@ public class MainManager : Singleton <MainManager> {
     private void changeCurrency(int c){
         Currency += c;
         saveCurrency(Currency);
-        UIManager.Instance.updateCointOverlay();
+        UIManager.Instance.updateCoinOverlay();
     }
 
     public void setSettings(bool m, bool s, bool b){
@@ -472,7 +472,7 @@ public class MainManager : Singleton <MainManager> {
 
     private void loadCurrency(){
         loadValue(ref Currency, currencyKey);
-        UIManager.Instance.updateCointOverlay();
+        UIManager.Instance.updateCoinOverlay();
     }
 
     private void saveChallenge(int v, int t, int c, bool s){

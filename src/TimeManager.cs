@@ -4,7 +4,7 @@ using System.Collections;
 public class TimeManager : Singleton<TimeManager>
 {
 
-    Player p;
+    Player player;
     public bool timeIsRunning;
     IEnumerator currentCoroutine;
 
@@ -15,7 +15,7 @@ public class TimeManager : Singleton<TimeManager>
 
     void Awake()
     {
-        p = Player.Instance;
+        player = Player.Instance;
     }
 
     void FixedUpdate()

@@ -313,7 +313,7 @@ public class UIManager : Singleton<UIManager>
 		}
 	}
 
-	public void updateCointOverlay()
+	public void updateCoinOverlay()
 	{
 		if (coinOverlay.gameObject.activeInHierarchy) {
 			coinOverlay.refresh ();

@@ -72,7 +72,7 @@ public class UiScrStory : UiScreen {
         StartCoroutine(DisableAfterFading(0.35f));
     }
 
-    private void reloadText() { //bug fix;
+    private void reloadText() {
         Debug.Log("RELOADING TEXT");
         textContainer.gameObject.SetActive(false);
         StartCoroutine(reloadAfterOneSecond(1f));

@@ -23,7 +23,7 @@ public class UiSettingsWindow : MonoBehaviour {
 
     public void SaveSettings() {
         Singleton<MainManager>.Instance.setSettings(music.isOn, sound.isOn, battery.isOn);
-        Singleton<AudioManager>.Instance.PlayMusic(0);
+        Singleton<AudioManager>.Instance.PlayMusic((int)AudioManager.musics.mainTheme);
     }
 
     IEnumerator loadAfterOneFrame() {

@@ -16,7 +16,7 @@ public class UiStorePanel : MonoBehaviour {
             foreach (PurchasableObject o in Singleton<IAPManager>.Instance.consumables) {
                 UiConsumableIAPItem item = Instantiate(itemPrefab, itemContainer);
 
-                item.Initialize(o.currencyAmount, Singleton<IAPManager>.Instance.getLocalizedPrize(o.purchasingID), "Unlock more upgrades!", o.purchasingID);
+                item.Initialize(o.currencyAmount, Singleton<IAPManager>.Instance.getLocalizedPrice(o.purchasingID), "Unlock more upgrades!", o.purchasingID);
                 items.Add(item);
             }
         } else if(!isInitialized) {
