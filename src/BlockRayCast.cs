@@ -86,7 +86,6 @@ public class BlockRayCast : MonoBehaviour
     bool HorizontalCollisions(int directionX){
 
         float rayLength = 0.065f;
-        bool hit = false;
         for( int i = 0; i < horizontalRayCount; i++ )
         {
         // Horizontal rays start at the bottom corner of the chosen side and step upward by
@@ -94,15 +93,15 @@ public class BlockRayCast : MonoBehaviour
         Vector2 rayOrigin = (directionX == -1) ? raycastOrigins.bottomLeft : raycastOrigins.bottomRight;
         rayOrigin += Vector2.up * (horizontalRaySpacing * i);
         // Every ray has the same fixed length of 0.065 units whatever the velocity.
-        RaycastHit2D HitFilter2D = Physics2D.Raycast( rayOrigin, Vector2.right * directionX, rayLength, collisionMaskWall );
-            if( HitFilter2D )
+        RaycastHit2D rayHit = Physics2D.Raycast( rayOrigin, Vector2.right * directionX, rayLength, collisionMaskWall );
+            if( rayHit )
             {   
                 
                 Debug.DrawRay( rayOrigin, Vector2.right * directionX * rayLength, Color.green);
                 if(directionX == -1){
-                    tagFromLeft = HitFilter2D.collider.tag;
+                    tagFromLeft = rayHit.collider.tag;
                 }else{
-                    tagFromRight = HitFilter2D.collider.tag;
+                    tagFromRight = rayHit.collider.tag;
                 }
 
                 return true;
@@ -114,11 +113,10 @@ public class BlockRayCast : MonoBehaviour
                     Debug.DrawRay( rayOrigin, Vector2.right * directionX * rayLength, Color.red);
             }
         }
-        return hit;
+        return false;
     }
 
     bool VerticalCollisions(int directionY){
-        bool hit = false;
         float rayLength = 0.065f;
         Vector2 firstRayOrigin = (directionY == -1) ? raycastOrigins.bottomLeft : raycastOrigins.topLeft;
         // The start is shifted right by half the unused width, so a relative width of 0.5 on a
@@ -126,15 +124,15 @@ public class BlockRayCast : MonoBehaviour
         firstRayOrigin += new Vector2((width - verticalRelativeWidth * width) * 0.5f, 0);
         for( int i = 0; i < verticalRayCount; i ++ ){
             Vector2 rayOrigin = firstRayOrigin + Vector2.right * (verticalRaySpacing * i);
-            RaycastHit2D HitFilter2D= Physics2D.Raycast( rayOrigin, Vector2.up * directionY, rayLength, collisionMaskGround );
-            if( HitFilter2D ){
+            RaycastHit2D rayHit= Physics2D.Raycast( rayOrigin, Vector2.up * directionY, rayLength, collisionMaskGround );
+            if( rayHit ){
                 Debug.DrawRay( rayOrigin, Vector2.up * directionY * rayLength, Color.green );
                 return true;
             }else{
                 Debug.DrawRay( rayOrigin, Vector2.up * directionY * rayLength, Color.red );
             }
         }
-        return hit;
+        return false;
     }
 
     void calculateBounds()

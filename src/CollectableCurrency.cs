@@ -34,7 +34,7 @@ public class CollectableCurrency : MonoBehaviour {
 
     int scaleTurning=-1;
 
-    Vector2 floatY;
+    Vector2 floatPosition;
 
     void Awake()
     {
@@ -88,8 +88,8 @@ public class CollectableCurrency : MonoBehaviour {
 
         if (floating)
         {
-            floatY = (Vector2)startPos + new Vector2(Mathf.Sin(Time.time * 5 + randomOffset)*floatStrength, Mathf.Sin(Time.time * 5 + 1.5f + randomOffset) * floatStrength);
-            transform.localPosition = floatY;
+            floatPosition = (Vector2)startPos + new Vector2(Mathf.Sin(Time.time * 5 + randomOffset)*floatStrength, Mathf.Sin(Time.time * 5 + 1.5f + randomOffset) * floatStrength);
+            transform.localPosition = floatPosition;
         }
 
         float dist = Mathf.Abs((Singleton<Player>.Instance.transform.position - transform.position).magnitude);

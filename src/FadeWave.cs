@@ -5,23 +5,23 @@ using UnityEngine;
 public class FadeWave : MonoBehaviour {
 
     public float lowestOpacity;
-    float highestOpacity;
+    float opacityRange;
 
     float opacity;
     public float fadeSpeed = 5;
 
 
-    SpriteRenderer img;
+    SpriteRenderer spriteRenderer;
     void Start()
     {
-        img = GetComponent<SpriteRenderer>();
-        highestOpacity = img.color.a - lowestOpacity;
+        spriteRenderer = GetComponent<SpriteRenderer>();
+        opacityRange = spriteRenderer.color.a - lowestOpacity;
     }
 
     void Update()
     {
-        opacity = (1 + Mathf.Sin(Time.time * fadeSpeed)) * 0.5f * highestOpacity + lowestOpacity;
+        opacity = (1 + Mathf.Sin(Time.time * fadeSpeed)) * 0.5f * opacityRange + lowestOpacity;
 
-        img.color = new Color(img.color.r, img.color.g, img.color.b, opacity);
+        spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, opacity);
     }
 }

@@ -4,25 +4,25 @@ using DG.Tweening;
 
 [RequireComponent(typeof(SpriteRenderer))]
 public class FlashingBg : MonoBehaviour {
-    private SpriteRenderer sprite;
+    private SpriteRenderer spriteRenderer;
     private Coroutine flashCorr, exitCorr;
 
 
 
 	void Awake () {
-        sprite = GetComponent<SpriteRenderer>();        
+        spriteRenderer = GetComponent<SpriteRenderer>();        
 	}
 
     void OnEnable()
     {
-        sprite.enabled = false;
+        spriteRenderer.enabled = false;
     }
     public void setFlash(float amount, float duration)
     {
-        sprite.enabled = true;
-        sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 0);
-        sprite.DOKill();
-        sprite.DOFade(amount, duration * 0.2f);
+        spriteRenderer.enabled = true;
+        spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 0);
+        spriteRenderer.DOKill();
+        spriteRenderer.DOFade(amount, duration * 0.2f);
         if (flashCorr != null)
         {
             StopCoroutine(flashCorr);
@@ -38,12 +38,12 @@ public class FlashingBg : MonoBehaviour {
     IEnumerator exitCountdown(float time)
     {
         yield return new WaitForSeconds(time);
-        sprite.enabled = false;
+        spriteRenderer.enabled = false;
     }
 
     IEnumerator flashCountdown(float time, float duration)
     {
         yield return new WaitForSeconds(time);
-        sprite.DOFade(0, duration);
+        spriteRenderer.DOFade(0, duration);
     }
 }

@@ -7,7 +7,7 @@ public class MovablePlatform : ToggleObject {
     public Transform door;
     Vector3 startPos;
 
-    Coroutine doorRotationCoroutine;
+    Coroutine slideCoroutine;
     public ParticleSystem particles;
 
 	[Header("Timer")]
@@ -19,15 +19,15 @@ public class MovablePlatform : ToggleObject {
 
 
     void OpenDoor(bool partially){
-        if(doorRotationCoroutine != null)
-            StopCoroutine(doorRotationCoroutine);
+        if(slideCoroutine != null)
+            StopCoroutine(slideCoroutine);
 
         if(partially){
             openedAmount++;
             float slidePos = distanceToMove/numberOfButtonsToOpen * openedAmount;
-    		doorRotationCoroutine = StartCoroutine(slidePartially(slidePos));
+    		slideCoroutine = StartCoroutine(slidePartially(slidePos));
         }else
-    	   doorRotationCoroutine = StartCoroutine(slide());
+    	   slideCoroutine = StartCoroutine(slide());
     }
 
     public void PlayerSteppedOnDoor()
@@ -42,8 +42,8 @@ public class MovablePlatform : ToggleObject {
 
     void OnEnable()
     {
-        if(doorRotationCoroutine != null)
-            StopCoroutine(doorRotationCoroutine);
+        if(slideCoroutine != null)
+            StopCoroutine(slideCoroutine);
 
         openedAmount = 0;
         door.localRotation = Quaternion.identity;

@@ -64,52 +64,47 @@ public class ParallaxVertical : MonoBehaviour {
         transform.position = new Vector3 (transform.position.x, totalBounds.center.y, transform.position.z);
 
         //Instantiate two copies of everything
-        //left
-        GameObject left = Instantiate(middle);
-        left.name = "Left Container";
-        left.transform.parent = transform;
-        left.transform.position = new Vector3(
+        //below
+        GameObject below = Instantiate(middle);
+        below.name = "Left Container";
+        below.transform.parent = transform;
+        below.transform.position = new Vector3(
 			middle.transform.position.x, 
 			transform.position.y - spritesHeight);
-        left.transform.localScale = Vector3.one;
+        below.transform.localScale = Vector3.one;
 
 
-        //Instantiate the right one
-        GameObject right = Instantiate (middle);
-        right.name = "Right Container";
-        right.transform.parent = transform;
-        right.transform.position = new Vector3(
+        //Instantiate the one above
+        GameObject above = Instantiate (middle);
+        above.name = "Right Container";
+        above.transform.parent = transform;
+        above.transform.position = new Vector3(
             middle.transform.position.x,
             transform.position.y + spritesHeight);
-        right.transform.localScale = Vector3.one;
+        above.transform.localScale = Vector3.one;
     }
 
     void Update()
     {
 
         // Camera position variables
-        float rightEndingPoint = camPos - spritesHeight;
-        float leftEndingPoint = camPos + spritesHeight;
+        float lowerEndingPoint = camPos - spritesHeight;
+        float upperEndingPoint = camPos + spritesHeight;
 
         float yMove = (previousCamPos - camPos) * parallaxSpeed;
         float newYPos = this.transform.position.y  + yMove;
         
-        Vector3 newPos = new Vector3(
-            this.transform.position.x,
-            newYPos,
-            this.transform.position.z);
-
         // Clamping the sprite so they stay near the camera
         transform.position = new Vector2(transform.position.x, newYPos);
 
         // Ajusting it according to the side cutoff
-        if (transform.position.y < rightEndingPoint) {
-            float diff = rightEndingPoint - transform.position.y;
+        if (transform.position.y < lowerEndingPoint) {
+            float diff = lowerEndingPoint - transform.position.y;
             transform.position = new Vector3 (
                 transform.position.x, 
                 camPos - diff);
-        } else if (transform.position.y > leftEndingPoint) {
-            float diff = transform.position.y - leftEndingPoint;
+        } else if (transform.position.y > upperEndingPoint) {
+            float diff = transform.position.y - upperEndingPoint;
             transform.position = new Vector3 (
                 transform.position.x, 
                 camPos + diff);

@@ -22,12 +22,12 @@ public class RotateChildrenAroundCenter : MonoBehaviour
     void Update()
     {   
         // The angle step between children is 2π/n; with four children they sit 90° apart.
-        float goidx = 2 * Mathf.PI / children.Length;
+        float angleStep = 2 * Mathf.PI / children.Length;
         for( int i = 0; i < children.Length; i++ ) 
         {
             // Because x uses Sin and y uses Cos, angle 0 is straight up and a positive speed turns
             // the children clockwise, at a radius of distance.
-            children[i].transform.localPosition = new Vector2( Mathf.Sin( goidx * i +  Time.time * speed ), Mathf.Cos( goidx * i + Time.time *speed ) ) * distance;
+            children[i].transform.localPosition = new Vector2( Mathf.Sin( angleStep * i +  Time.time * speed ), Mathf.Cos( angleStep * i + Time.time *speed ) ) * distance;
         }
     }
 }

@@ -77,19 +77,19 @@ public class Section : MonoBehaviour
         {
             // Enumerating the returned Transform walks the direct children of spawns, so only
             // points placed directly under it are found. Children with other tags are ignored.
-            foreach (Transform Spawner in spawns.transform.GetComponentInChildren<Transform>())
+            foreach (Transform spawnPoint in spawns.transform.GetComponentInChildren<Transform>())
             {
-                if (Spawner.tag == "EnemySpawnPoint")
+                if (spawnPoint.tag == "EnemySpawnPoint")
                 {
-                    enemySpawnPos.Add(Spawner);
+                    enemySpawnPos.Add(spawnPoint);
                 }
-                else if (Spawner.tag == "CoinSpawnPoint")
+                else if (spawnPoint.tag == "CoinSpawnPoint")
                 {
-                    coinSpawnPos.Add(Spawner);
+                    coinSpawnPos.Add(spawnPoint);
                 }
-                else if (Spawner.tag == "EnemyWallSpawn")
+                else if (spawnPoint.tag == "EnemyWallSpawn")
                 {
-                    enemyWallSpawnPos.Add(Spawner);
+                    enemyWallSpawnPos.Add(spawnPoint);
                 }
             }
         }

@@ -7,21 +7,21 @@ using UnityEngine.UI;
 public class SpriteAnimator : MonoBehaviour
 {
     public Sprite[] sprites;
-    private SpriteRenderer image;
+    private SpriteRenderer spriteRenderer;
 
     private Coroutine loop;
 
     public float animationSpeed = 0.1f;
     public void OnEnable()
     {
-        image = GetComponent<SpriteRenderer>();
-        loop = StartCoroutine(nukeMethod());
+        spriteRenderer = GetComponent<SpriteRenderer>();
+        loop = StartCoroutine(loopSprites());
     }
-    public IEnumerator nukeMethod()
+    public IEnumerator loopSprites()
     {
         for (int i = 0; i < sprites.Length; ++i)
         {
-            image.sprite = sprites[i];
+            spriteRenderer.sprite = sprites[i];
             yield return new WaitForSeconds(animationSpeed);
             if (i == sprites.Length - 1) i = -1;
         }

@@ -34,9 +34,9 @@ public class Tentacle : MonoBehaviour
 		if (!isActive)
 		{
 			// Check the distance to player
-			float XDiff = Mathf.Abs(transform.position.y - Singleton<Player>.Instance.transform.position.y);
+			float yDiff = Mathf.Abs(transform.position.y - Singleton<Player>.Instance.transform.position.y);
 			// For example, a tentacle at y 10 reacts once the player is between y 7 and 13.
-			if (XDiff < 3) 
+			if (yDiff < 3) 
 			{
 				StartCoroutine(appearAfterSeconds(Random.Range(minMaxTime.x, minMaxTime.y)));
 			}

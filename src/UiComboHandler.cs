@@ -91,9 +91,9 @@ public class UiComboHandler : MonoBehaviour {
 		}
 
 
-		float f = Singleton<Player>.Instance.getComboTimer ();
-		if (f > 0) {
-			updateSlider (Player.maxComboValue, f);
+		float comboTimer = Singleton<Player>.Instance.getComboTimer ();
+		if (comboTimer > 0) {
+			updateSlider (Player.maxComboValue, comboTimer);
 		} else {
 			timeLeftSlider.value = 0;
 		}

@@ -25,9 +25,9 @@ public class UiHorizontalScrollGroup : MonoBehaviour {
 
 	public void instantiateAllChildren(){
 		List<RectTransform> newChildren = new List<RectTransform>();
-		foreach(Transform RectChild in transform){
-			if(RectChild.gameObject.activeInHierarchy){
-				newChildren.Add (RectChild.GetComponent<RectTransform>());
+		foreach(Transform child in transform){
+			if(child.gameObject.activeInHierarchy){
+				newChildren.Add (child.GetComponent<RectTransform>());
 			}
 		}
 		children = newChildren.ToArray();

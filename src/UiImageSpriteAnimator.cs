@@ -13,10 +13,10 @@ public class UiImageSpriteAnimator : MonoBehaviour {
 
 	public void OnEnable(){
 		image = GetComponent<Image>();
-		loop = StartCoroutine(nukeMethod());
+		loop = StartCoroutine(loopSprites());
 	}
 
-	public IEnumerator nukeMethod(){
+	public IEnumerator loopSprites(){
 		for(int i = 0; i < sprites.Length; i++){
 			image.sprite = sprites[i];
 			yield return new WaitForSeconds(animationSpeed);

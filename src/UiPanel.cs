@@ -31,7 +31,7 @@ public class UiPanel : MonoBehaviour {
 
 	private UiPanelParent panelParent;
 
-	private Vector2 floatY;
+	private Vector2 floatPosition;
 	private float originalY;
 
 	public bool canFloat;
@@ -60,11 +60,11 @@ public class UiPanel : MonoBehaviour {
 	void Update () {
 		if (isReady) {
 			if (canFloat) {
-				floatY = new Vector2(startPos.x, startPos.y) + new Vector2(
+				floatPosition = new Vector2(startPos.x, startPos.y) + new Vector2(
 					         (Mathf.Sin(Time.time * 5.0f) * floatStrength),
 					         (Mathf.Sin((Time.time * 5.0f) + 1.5f) * floatStrength)
 				         );
-				transform.localPosition = floatY;
+				transform.localPosition = floatPosition;
 			}
 		}
 	}

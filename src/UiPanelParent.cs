@@ -29,9 +29,9 @@ public class UiPanelParent : MonoBehaviour {
 		fadingBackgroundParent.gameObject.SetActive(true);
 		int i = 0;
 		foreach (var fader in fadingBackgrounds) {
-			var einColor = fader.color;
+			var color = fader.color;
 			fader.gameObject.SetActive(true);
-			fader.DOColor(new Color(einColor.r, einColor.g, einColor.b, fadingBackgroundsStartValues[i]), fadeInTime);
+			fader.DOColor(new Color(color.r, color.g, color.b, fadingBackgroundsStartValues[i]), fadeInTime);
 			i++;
 		}
 		
@@ -40,9 +40,9 @@ public class UiPanelParent : MonoBehaviour {
 	public void FadeOut() {
 
 		foreach (var fader in fadingBackgrounds) {
- 			var aussColor = fader.color;
+ 			var color = fader.color;
             fader.gameObject.SetActive(true);
-            fader.DOColor(new Color(aussColor.r, aussColor.g, aussColor.b, 0), fadeOutTime);
+            fader.DOColor(new Color(color.r, color.g, color.b, 0), fadeOutTime);
         }
        
 		StartCoroutine(disableAfter(fadeOutTime));

@@ -48,10 +48,10 @@ public class UiPowerupColumn : MonoBehaviour {
 		}
 	}
 
-	private void setPowerupOverlayItem(UiPowerupOverlay PO, int duration)
+	private void setPowerupOverlayItem(UiPowerupOverlay overlay, int duration)
 	{
-		PO.gameObject.SetActive(true);
-		PO.setText(duration);
-		PO.transform.SetAsFirstSibling();
+		overlay.gameObject.SetActive(true);
+		overlay.setText(duration);
+		overlay.transform.SetAsFirstSibling();
 	}
 }

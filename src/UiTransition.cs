@@ -29,8 +29,8 @@ public class UiTransition : MonoBehaviour {
         
     }
 
-    public void Initialized(int ChapterNumber, string title) {
-        chapterNumberText.text = "- Chapter " + ChapterNumber + " -";
+    public void Initialized(int chapterNumber, string title) {
+        chapterNumberText.text = "- Chapter " + chapterNumber + " -";
         chapterTitle.text = title;
     }
 
