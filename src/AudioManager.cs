@@ -67,8 +67,6 @@ public class AudioManager : Singleton<AudioManager>
     {
         if (SoundAudioSources.Length <= index || !soundEnabled) return;
 
-        int n = 1;
-        while (n-- > 0)
         SoundAudioSources[index].PlayOneShotSoundManaged(SoundAudioSources[index].clip);
     }
 
@@ -76,8 +74,6 @@ public class AudioManager : Singleton<AudioManager>
     {
         if (SoundAudioSources.Length <= index || !soundEnabled) return;
 
-        int n = 1;
-        while (n-- > 0)
         SoundAudioSources[index].PlayOneShot(SoundAudioSources[index].clip);
     }
 
@@ -111,9 +107,7 @@ public class AudioManager : Singleton<AudioManager>
     {
         if (UiAudioSources.Length <= index || !soundEnabled) return;
 
-        int n = 1;
-        while (n-- > 0)
-            UiAudioSources[index].PlayOneShotSoundManaged(UiAudioSources[index].clip);
+        UiAudioSources[index].PlayOneShotSoundManaged(UiAudioSources[index].clip);
     }
 
     public void PlayUiSoundUntilStop(int index)

@@ -17,11 +17,11 @@ public class CollectableLevelUnlocker : MonoBehaviour {
             gameObject.SetActive(false);
         }
         GetComponent<SpriteRenderer>().enabled = true;
-        pickupSprite.gameObject.SetActive(true);
-        effects.gameObject.SetActive(false);
+        pickupSprite.SetActive(true);
+        effects.SetActive(false);
         if (enviroEffect != null)
         {
-            enviroEffect.gameObject.SetActive(true);
+            enviroEffect.SetActive(true);
         }
     }
 
@@ -31,7 +31,7 @@ public class CollectableLevelUnlocker : MonoBehaviour {
         {
             GetComponent<SpriteRenderer>().enabled = false;
             Singleton<MainManager>.Instance.SubmitLevelProgress(ID);
-            effects.gameObject.SetActive(true);
+            effects.SetActive(true);
             StartCoroutine(disableItemCountdown());
 
             if (Singleton<UIManager>.Instance.scrInGame.isActiveAndEnabled)
@@ -48,10 +48,10 @@ public class CollectableLevelUnlocker : MonoBehaviour {
     IEnumerator disableItemCountdown()
     {
         yield return new WaitForSeconds(0.25f);
-        pickupSprite.gameObject.SetActive(false);
+        pickupSprite.SetActive(false);
         if (enviroEffect != null)
         {
-            enviroEffect.gameObject.SetActive(false);
+            enviroEffect.SetActive(false);
         }
         yield return new WaitForSeconds(0.5f);
         gameObject.SetActive(false);

@@ -34,7 +34,7 @@ public class Door : ToggleObject {
             if (partially)
             {
                 openedAmount++;
-                float amount = (90f / (numberOfButtonsToOpen - 0)) * openedAmount;
+                float amount = (90f / numberOfButtonsToOpen) * openedAmount;
                 doorRotationCoroutine = StartCoroutine(rotatePartially(amount));
             }
             else
@@ -47,7 +47,7 @@ public class Door : ToggleObject {
             if (partially)
             {
                 openedAmount++;
-                float distance = (distanceToMove / (numberOfButtonsToOpen - 0)) * openedAmount;
+                float distance = (distanceToMove / numberOfButtonsToOpen) * openedAmount;
                 doorRotationCoroutine = StartCoroutine(slidePartially(distance));
             }
             else

@@ -31,7 +31,7 @@ public class EnemyFollow : MonoBehaviour {
     void Update () {
         if (!enemyController.paused)
         {
-            if (Vector2.Distance(player.transform.position, (Vector2)transform.position) < followDistance && player.state == Player.playerState.Alive)
+            if (Vector2.Distance(player.transform.position, transform.position) < followDistance && player.state == Player.playerState.Alive)
             {
                 transform.position = Vector2.MoveTowards(transform.position, player.transform.position, speed * Time.deltaTime * 60);
 
@@ -44,7 +44,7 @@ public class EnemyFollow : MonoBehaviour {
             }
             else if ((Vector2)transform.position != startPos)
             {
-                transform.position = Vector2.MoveTowards(transform.position, startPos + new Vector2(0, 0.3f), speed * Time.deltaTime * 60 * 1);
+                transform.position = Vector2.MoveTowards(transform.position, startPos + new Vector2(0, 0.3f), speed * Time.deltaTime * 60);
             }
 
             if (spriteRenderer != null)

@@ -22,10 +22,9 @@ public class UiCollectedSection : MonoBehaviour {
 	private void retrieveStatus(){
 		if (idForProgressLevel == 0)
 			return;
-		int x = 0;
-		float cost = Singleton<MainManager>.Instance.getCollectedUnlockItemsProgress ();
+		float collected = Singleton<MainManager>.Instance.getCollectedUnlockItemsProgress ();
 		float goal = Singleton<MainManager>.Instance.getCollectedUnlockLevelRequirement (idForProgressLevel);
-		statusText.text = cost + "/" + goal;
+		statusText.text = collected + "/" + goal;
 	}
 
 

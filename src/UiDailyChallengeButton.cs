@@ -30,7 +30,7 @@ public class UiDailyChallengeButton : MonoBehaviour {
 		progressValue.text = Singleton<DailyChallengeManager>.Instance.getProgress ().ToString ();
 		string goal = "/" + Singleton<DailyChallengeManager>.Instance.getCurrentChallenge ().completionValue;
 		progressGoal.text = goal;
-		progressContainer.sizeDelta = new Vector2 (74 + goal.ToString ().Length * 22, progressContainer.sizeDelta.y);
+		progressContainer.sizeDelta = new Vector2 (74 + goal.Length * 22, progressContainer.sizeDelta.y);
 
 		Debug.Log ("Daily Challenge: " + Singleton<DailyChallengeManager>.Instance.getCurrentChallenge ().Description ());
 	}

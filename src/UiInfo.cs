@@ -37,7 +37,7 @@ public class UiInfo : MonoBehaviour
 
     public void exit()
     {
-        this.gameObject.transform.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
 

@@ -116,7 +116,6 @@ public class UiLevelSelectionPanel : UiScreen {
     {
         selectedLevel = index;
 
-        var padding = scrollGroup != null ? scrollGroup.padding : 0;
         var spacing = scrollGroup != null ? scrollGroup.spacing : 0;
         levelContainer.DOKill(false);
         levelContainer.DOAnchorPosX((index * screenWidth * -1f) - (index * spacing), 0.36f);

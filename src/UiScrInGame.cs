@@ -93,7 +93,7 @@ public class UiScrInGame : UiScreen {
 		if (i < hp) {
 			for (int d = 0; d < hp-i; d++) {
 				Debug.Log("Instantiation heart " + d);
-				var newHeart = Instantiate(heartGO, Vector3.zero,Quaternion.identity, healthMeter.transform);
+				Instantiate(heartGO, Vector3.zero,Quaternion.identity, healthMeter.transform);
 			}
 		}
 		
@@ -145,7 +145,7 @@ public class UiScrInGame : UiScreen {
 		coinText.transform.localScale = Vector3.one;
 		
 		coinText.transform.DOKill(false);
-		var tween = coinText.transform.DOPunchScale(new Vector2(punchScale, punchScale), 0.3f, 10, 1f);
+		coinText.transform.DOPunchScale(new Vector2(punchScale, punchScale), 0.3f, 10, 1f);
 
 		if (currentCoinsCount > coins) {
 			currentCoinsCount = 0;

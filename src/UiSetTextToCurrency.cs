@@ -15,11 +15,11 @@ public class UiSetTextToCurrency : MonoBehaviour {
 	}
 	
 	public void updateCurrentCoins () {
-        txt.setValueSilent((int)Singleton<MainManager>.Instance.getCurrency());
+        txt.setValueSilent(Singleton<MainManager>.Instance.getCurrency());
         Debug.Log("Setting coins to: " + Singleton<MainManager>.Instance.getCurrency());
     }
 
     public void refreshCurrentCoins() {
-        txt.changeValue((int)Singleton<MainManager>.Instance.getCurrency());
+        txt.changeValue(Singleton<MainManager>.Instance.getCurrency());
     }
 }
