@@ -9,7 +9,7 @@ public class Door : ToggleObject {
     Vector3 startPos;
     Quaternion startRot;
 
-    Coroutine doorRotationCoroutine;
+    Coroutine doorMoveCoroutine;
 
     public ParticleSystem particles;
 
@@ -26,8 +26,8 @@ public class Door : ToggleObject {
     void OpenDoor(bool partially)
     {
         col.enabled = false;
-        if (doorRotationCoroutine != null)
-            StopCoroutine(doorRotationCoroutine);
+        if (doorMoveCoroutine != null)
+            StopCoroutine(doorMoveCoroutine);
 
         if(!isSlidingDoor)
         {
@@ -35,11 +35,11 @@ public class Door : ToggleObject {
             {
                 openedAmount++;
                 float amount = (90f / numberOfButtonsToOpen) * openedAmount;
-                doorRotationCoroutine = StartCoroutine(rotatePartially(amount));
+                doorMoveCoroutine = StartCoroutine(rotatePartially(amount));
             }
             else
             {
-                doorRotationCoroutine = StartCoroutine(rotate());
+                doorMoveCoroutine = StartCoroutine(rotate());
             }
         }
         else
@@ -48,11 +48,11 @@ public class Door : ToggleObject {
             {
                 openedAmount++;
                 float distance = (distanceToMove / numberOfButtonsToOpen) * openedAmount;
-                doorRotationCoroutine = StartCoroutine(slidePartially(distance));
+                doorMoveCoroutine = StartCoroutine(slidePartially(distance));
             }
             else
             {
-                doorRotationCoroutine = StartCoroutine(slide());
+                doorMoveCoroutine = StartCoroutine(slide());
             }
         }
     }
@@ -71,8 +71,8 @@ public class Door : ToggleObject {
     {
         col.enabled = true;
         deathTrigger.enabled = true;
-        if (doorRotationCoroutine != null)
-            StopCoroutine(doorRotationCoroutine);
+        if (doorMoveCoroutine != null)
+            StopCoroutine(doorMoveCoroutine);
 
         openedAmount = 0;
 

@@ -1,5 +1,5 @@
-// The daily challenge (issue 9) and the settings and saved data (issue 10), driven through the
-// start's scene as a player would.
+// The daily challenge and the settings and saved data, driven through the start's scene as a
+// player would.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 14: a level's first run with its tutorial, the pieces' mechanics, and the bomb and
+// A level's first run with its tutorial, the pieces' mechanics, and the bomb and
 // lightning effects on enemies.
 using System.Linq;
 using UnityEngine;

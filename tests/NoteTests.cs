@@ -1,4 +1,4 @@
-// Issue 8: lost notes found in runs, their story, and the levels they unlock.
+// Lost notes found in runs, their story, and the levels they unlock.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 13: the story overworld, its level sections and story levels, and the camp.
+// The story overworld, its level sections and story levels, and the camp.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 5: level select, an endless run and its game over, and MainManager's score check.
+// Level select, an endless run and its game over, and MainManager's score check.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

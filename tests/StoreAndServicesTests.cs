@@ -1,4 +1,4 @@
-// Issues 11 and 12: the store and its purchases through the billing stand-in, and the leaderboards
+// The store and its purchases through the billing stand-in, and the leaderboards
 // and achievements reported to the game-services stand-in, driven through the start's scene.
 using UnityEngine;
 using UnityEngine.Purchasing;

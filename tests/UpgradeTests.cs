@@ -1,4 +1,4 @@
-// Issue 7, upgrades: the upgrades screen, buying and equipping with coins, and what the worn
+// Upgrades: the upgrades screen, buying and equipping with coins, and what the worn
 // upgrades and owned powerup unlocks change in the next run.
 using System.Linq;
 using UnityEngine;
