@@ -32,13 +32,14 @@ public class CameraFollow : MonoBehaviour {
         }
         else if (cameraState == camState.transition)
         {
-            if (((Vector2)transform.position - (new Vector2(followTarget.position.x * 0.1f, followTarget.position.y) + cameraOffset)).magnitude < 0.1)
+            Vector2 target = new Vector2(followTarget.position.x * 0.1f, followTarget.position.y) + cameraOffset;
+            if (((Vector2)transform.position - target).magnitude < 0.1)
             {
                 cameraState = camState.following;
             }
             else
             {
-                transform.position = Vector2.MoveTowards(transform.position, new Vector2(followTarget.position.x * 0.1f, followTarget.position.y) + cameraOffset, 5f * Time.deltaTime);
+                transform.position = Vector2.MoveTowards(transform.position, target, 5f * Time.deltaTime);
             }
         }
     }
